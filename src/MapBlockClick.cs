@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class MapBlockClick : MonoBehaviour
+{
+	void OnPress(bool press)
+	{
+	}
+}
