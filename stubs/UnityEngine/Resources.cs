@@ -1,0 +1,94 @@
+// Unity 引擎的替身 (stand-in for UnityEngine.Resources): 读输出目录中的 Resources 副本。
+// .prefab 文本: 每行一个物体, "子路径: 组件 组件", 无冒号的行是根物体的组件; Animation(片段,片段) 带动画片段。
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        private static Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+
+        public static string root = Path.Combine(AppContext.BaseDirectory, "Resources");
+
+        public static Object Load(string path)
+        {
+            Object ob;
+            if (loaded.TryGetValue(path, out ob))
+                return ob;
+            string dir = Path.Combine(root, Path.GetDirectoryName(path));
+            if (!Directory.Exists(dir))
+                return null;
+            foreach (string file in Directory.GetFiles(dir))
+            {
+                if (Path.GetFileNameWithoutExtension(file) != Path.GetFileName(path))
+                    continue;
+                ob = Read(file);
+                ob.name = Path.GetFileName(path);
+                loaded[path] = ob;
+                return ob;
+            }
+            return null;
+        }
+
+        private static Object Read(string file)
+        {
+            switch (Path.GetExtension(file).ToLower())
+            {
+                case ".prefab":
+                    return ReadPrefab(file);
+                case ".png":
+                case ".jpg":
+                case ".tga":
+                    return new Texture();
+                case ".ogg":
+                case ".wav":
+                case ".mp3":
+                    return new AudioClip();
+                default:
+                    TextAsset t = new TextAsset();
+                    t.text = File.ReadAllText(file);
+                    return t;
+            }
+        }
+
+        private static GameObject ReadPrefab(string file)
+        {
+            GameObject root = new GameObject(Path.GetFileNameWithoutExtension(file), false);
+            foreach (string raw in File.ReadAllLines(file))
+            {
+                string line = raw.Trim();
+                if (line.Length == 0 || line.StartsWith("#"))
+                    continue;
+                GameObject go = root;
+                int colon = line.IndexOf(':');
+                if (colon >= 0)
+                {
+                    foreach (string part in line.Substring(0, colon).Trim().Split('/'))
+                    {
+                        Transform child = go.transform.Find(part);
+                        if (child == null)
+                        {
+                            GameObject c = new GameObject(part, false);
+                            c.transform.parentT = go.transform;
+                            go.transform.children.Add(c.transform);
+                            child = c.transform;
+                        }
+                        go = child.gameObject;
+                    }
+                    line = line.Substring(colon + 1);
+                }
+                foreach (string token in line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    int p = token.IndexOf('(');
+                    Component c = go.AddComponent(p < 0 ? token : token.Substring(0, p));
+                    if (p >= 0 && c is Animation)
+                        foreach (string clip in token.Substring(p + 1).TrimEnd(')').Split(','))
+                            ((Animation)c).AddClip(new AnimationClip(), clip);
+                }
+            }
+            return root;
+        }
+    }
+}
