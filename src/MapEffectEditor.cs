@@ -9,6 +9,7 @@ public class MapEffectEditor : MonoBehaviour
 
 	void Start()
 	{
+		if (effects != null) foreach (string str in effects) AddEffect(str);
 	}
 	
 	public void Save()

@@ -1,0 +1,14 @@
+using Logic.LPC;
+
+namespace Logic
+{
+    public class Char : Property
+    {
+        public CharStatus status;
+
+        public Char(LPCMapping data) : base(data)
+        {
+            status = new CharStatus(this);
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using Logic.LPC;
+
+namespace Logic
+{
+    // 角色的状态: "status" 中的 COMBAT、DIED 等, "combat_status" 中的战斗状态 id
+    public class CharStatus
+    {
+        private Char owner;
+
+        public CharStatus(Char owner)
+        {
+            this.owner = owner;
+        }
+
+        public bool CheckStatus(string status)
+        {
+            return owner.dbase.Query<int>("status/" + status) != 0;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using Logic.LPC;
+
+namespace Logic
+{
+    public class Item : Property
+    {
+        public Item(LPCMapping data) : base(data)
+        {
+        }
+    }
+}

@@ -1,0 +1,4 @@
+namespace Logic
+{
+    public delegate void Task(object para, object[] list);
+}

@@ -1,0 +1,3 @@
+using Logic.LPC;
+
+public delegate void MsgHook(string cmd, LPCValue para);
