@@ -293,6 +293,10 @@ public static class L
     public static string StoneDialog_7 = "已拥有{0}，仍要合成吗？";
     public static string StoneDialog_8 = "宠物栏已满";
 
+    public static string MenuFactory_OK = "确定";
+    public static string MenuFactory_Cancel = "取消";
+    public static string MenuFactory_Recharge = "钻石不足，是否前往充值？";
+
     public static string _(string key)
     {
         if (key == null)

@@ -16,12 +16,18 @@ namespace Client
                 case "MSG_OBJECT_UPDATED":
                     DoObjectUpdated(para.AsMapping);
                     break;
+                case "MSG_TASK_UPDATED":
+                    TaskM.SetTaskInfo(para.AsMapping["id"].AsString, para);
+                    break;
             }
         }
 
         private static void DoLogin(LPCMapping data)
         {
             Communicate.SyncServerTime(data["server_time"] == null ? 0 : data["server_time"].AsInt);
+            if (data["tasks"] != null)
+                foreach (object id in data["tasks"].AsMapping.Keys)
+                    TaskM.SetTaskInfo((string)id, data["tasks"].AsMapping[(string)id]);
             ME.Login(data);
         }
 

@@ -1,0 +1,74 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+// 模型的动画播放, 基于同物体上的 Animation 的片段
+public class AnimationPlay : MonoBehaviour
+{
+    public List<string> names = new List<string>();
+    private Dictionary<string, List<AnimationNodeInfo>> infos = new Dictionary<string, List<AnimationNodeInfo>>();
+    private float speed = 1f;
+
+    void Awake()
+    {
+        Refresh();
+    }
+
+    // 重读片段名
+    public void Refresh()
+    {
+        names.Clear();
+        Animation ani = GetComponent<Animation>();
+        if (ani != null)
+            foreach (AnimationClip clip in ani.clips)
+                names.Add(clip.name);
+    }
+
+    public bool Exist(string name)
+    {
+        return names.Contains(name);
+    }
+
+    public bool IsPlaying
+    {
+        get { return GetComponent<Animation>() != null && GetComponent<Animation>().isPlaying; }
+    }
+
+    public void Play(string name, float fadeLength, float speed = 1f)
+    {
+        this.speed = speed;
+        if (GetComponent<Animation>() != null)
+            GetComponent<Animation>().CrossFade(name);
+    }
+
+    // 停在片段的最后一帧
+    public void PlayLastFrame(string name)
+    {
+        Play(name, 0f);
+        Pause();
+    }
+
+    public void Stop()
+    {
+        if (GetComponent<Animation>() != null)
+            GetComponent<Animation>().Stop();
+    }
+
+    // 暂停, 返回原来的速度
+    public float Pause()
+    {
+        float old = speed;
+        speed = 0f;
+        return old;
+    }
+
+    public void Resume(float speed)
+    {
+        this.speed = speed;
+    }
+
+    public List<AnimationNodeInfo> GetAnimationInfo(string name)
+    {
+        List<AnimationNodeInfo> list;
+        return infos.TryGetValue(name, out list) ? list : new List<AnimationNodeInfo>();
+    }
+}

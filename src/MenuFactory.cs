@@ -1,0 +1,80 @@
+using UnityEngine;
+
+// 对话框: 标题、正文与按钮; dialog 在关闭前不为 null
+public static class MenuFactory
+{
+    public delegate void DialogCallback(GameObject dialog);
+    public delegate void IntCallback(int value);
+
+    public static GameObject dialog;
+
+    private static GameObject Open(string name, string title, string text)
+    {
+        if (dialog != null)
+            Object.DestroyImmediate(dialog);
+        dialog = new GameObject(name);
+        Label(dialog, "Title", title);
+        Label(dialog, "Text", text);
+        return dialog;
+    }
+
+    private static UILabel Label(GameObject parent, string name, string text)
+    {
+        UILabel label = NGUITools.AddChild<UILabel>(parent);
+        label.name = name;
+        label.text = text;
+        return label;
+    }
+
+    // 按钮: 点击先关闭对话框, 再回调
+    private static void Button(GameObject parent, string name, string text, DialogCallback callback)
+    {
+        GameObject btn = Label(parent, name, text).gameObject;
+        btn.AddComponent<CButton>().ClickHandler += delegate(GameObject sender)
+        {
+            Close(parent);
+            if (callback != null)
+                callback(parent);
+        };
+    }
+
+    private static void Close(GameObject go)
+    {
+        Object.Destroy(go);
+        if (dialog == go)
+            dialog = null;
+    }
+
+    public static void ShowBoolDialog(string title, string text, DialogCallback onOk, DialogCallback onCancel = null)
+    {
+        GameObject go = Open("BoolDialog", title, text);
+        Button(go, "OK", L.MenuFactory_OK, onOk);
+        Button(go, "Cancel", L.MenuFactory_Cancel, onCancel);
+    }
+
+    // 输入数量: Minus 与 Plus 改变 Input 中的数
+    public static void ShowBoolInputIntDialog(string title, IntCallback onOk, DialogCallback onCancel)
+    {
+        GameObject go = Open("InputIntDialog", title, string.Empty);
+        UILabel input = Label(go, "Input", "1");
+        Label(go, "Minus", "-").gameObject.AddComponent<CButton>().ClickHandler += delegate(GameObject sender)
+        {
+            input.text = System.Math.Max(1, int.Parse(input.text) - 1).ToString();
+        };
+        Label(go, "Plus", "+").gameObject.AddComponent<CButton>().ClickHandler += delegate(GameObject sender)
+        {
+            input.text = (int.Parse(input.text) + 1).ToString();
+        };
+        Button(go, "OK", L.MenuFactory_OK, delegate(GameObject d)
+        {
+            onOk(int.Parse(input.text));
+        });
+        Button(go, "Cancel", L.MenuFactory_Cancel, onCancel);
+    }
+
+    public static void ShowRechargeDialog()
+    {
+        GameObject go = Open("RechargeDialog", L.MenuFactory_Recharge, string.Empty);
+        Button(go, "Cancel", L.MenuFactory_Cancel, null);
+    }
+}

@@ -1,0 +1,4 @@
+// 玩家的模型
+public class UserGO : CharModel
+{
+}
