@@ -20,7 +20,9 @@ public static class Screens
     public static void Open(string screen, string save)
     {
         Host.Reset();
-        server = GameServer.Connect(File.ReadAllText(save ?? Path.Combine(AppContext.BaseDirectory, "save.lpc")));
+        if (save == null)
+            save = Path.Combine(AppContext.BaseDirectory, File.Exists(Path.Combine(AppContext.BaseDirectory, screen + ".lpc")) ? screen + ".lpc" : "save.lpc");
+        server = GameServer.Connect(File.ReadAllText(save));
         new GameObject("App").AddComponent<App>().account = "player";
         for (int i = 0; i < 10 && !ME.isInGame; i++)
             Host.RunFrame();
