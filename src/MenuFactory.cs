@@ -77,4 +77,21 @@ public static class MenuFactory
         GameObject go = Open("RechargeDialog", L.MenuFactory_Recharge, string.Empty);
         Button(go, "Cancel", L.MenuFactory_Cancel, null);
     }
+
+    // 菜单对话: ME.dbase 的 current_menu; 说话者的名字、头像 (icon 或 target_address)、正文,
+    // 正文中每个 <ITEM type="...">文字</ITEM> 成为按钮 Item<i>; 有 sound 时播放配音
+    public static void ShowMenu()
+    {
+        Logic.LPC.LPCMapping menu = Logic.ME.dbase.Query("current_menu").AsMapping;
+        Logic.LPC.LPCMapping data = menu["data"].AsMapping;
+        string content = menu["content"].AsString;
+        int at = content.IndexOf("<ITEM");
+        GameObject go = Open("Menu", data["name"].AsString, (at < 0 ? content : content.Substring(0, at)).TrimEnd('\n'));
+        Label(go, "Icon", data["icon"] != null ? data["icon"].ToString() : data["target_address"].AsString);
+        int i = 0;
+        foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(content, "<ITEM[^>]*>(.*?)</ITEM>"))
+            Button(go, "Item" + i++, m.Groups[1].Value, null);
+        if (menu["sound"] != null)
+            SoundPlay.Play(menu["sound"].AsString, false, false);
+    }
 }

@@ -113,6 +113,7 @@ namespace UnityEngine
     public static class Application
     {
         public static RuntimePlatform platform = RuntimePlatform.WindowsPlayer;
+        public static string loadedLevelName = string.Empty;
     }
 
     public enum Space
