@@ -78,5 +78,23 @@ public static class Screens
         effects.SetActive(false);
         effects.AddComponent<MapEffectEditor>().effects = new string[] { "EffectPrefabs/ep_map_fire|1.5&0&-2|0&90&0|2&2&2" };
         effects.SetActive(true);
+        Child(null, "新界面");
+        GameObject models = Child(null, "模型");
+        Child(models, "模型相机").AddComponent<Camera>();
+        Child(models, "模态相机").AddComponent<Camera>();
+        GameObject player = Child(null, "玩家");
+        player.AddComponent<ModelMoveCtr>();
+        Child(player, "model").AddComponent<UserGO>().rid = ME.GetRid();
+        player.transform.position = new Vector3(800f, 500f, 0f);
+        GameObject cam = Child(null, "相机");
+        cam.SetActive(false);
+        cam.AddComponent<Camera>();
+        FollowControllerInCity follow = cam.AddComponent<FollowControllerInCity>();
+        follow.ground = m.ground;
+        follow.building = m.building;
+        follow.mask = m.mask;
+        follow.otherCameras = new Camera[] { Child(null, "背景相机").AddComponent<Camera>() };
+        cam.SetActive(true);
+        Child(null, "NPC").AddComponent<NpcLoader>();
     }
 }

@@ -13,6 +13,10 @@ public class NpcLoader : MonoBehaviour
 
 	void Awake()
 	{
+		AroundM.eventAppear += OnAppear;
+		AroundM.eventDisappear += OnDisappear;
+		Coroutine.DispatchService(_LoadNpc(), gameObject);
+		Coroutine.DispatchService(_Loop(), gameObject);
 	}
 
 	void Start()

@@ -19,6 +19,12 @@ namespace Client
                 case "MSG_TASK_UPDATED":
                     TaskM.SetTaskInfo(para.AsMapping["id"].AsString, para);
                     break;
+                case "MSG_APPEAR":
+                    AroundM.Appear(para.AsMapping);
+                    break;
+                case "MSG_DISAPPEAR":
+                    AroundM.Disappear(para.AsMapping["rid"].AsString);
+                    break;
             }
         }
 
@@ -28,6 +34,7 @@ namespace Client
             if (data["tasks"] != null)
                 foreach (object id in data["tasks"].AsMapping.Keys)
                     TaskM.SetTaskInfo((string)id, data["tasks"].AsMapping[(string)id]);
+            AroundM.dbase.Set("current_room", data["room"]);
             ME.Login(data);
         }
 
