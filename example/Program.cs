@@ -17,7 +17,14 @@ public static class Program
             if (line.Trim().Length == 0 || line.StartsWith("#"))
                 continue;
             Console.WriteLine("> " + line);
-            Shell.Run(line);
+            try
+            {
+                Shell.Run(line);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("error: " + (e.InnerException ?? e).Message);
+            }
         }
         return 0;
     }

@@ -86,6 +86,11 @@ public static class Shell
     {
         StringBuilder sb = new StringBuilder();
         sb.AppendLine(PathOf(go.transform) + (go.activeInHierarchy ? "" : " (inactive)") + " layer " + go.layer);
+        List<string> children = new List<string>();
+        foreach (Transform child in go.transform)
+            children.Add(child.name);
+        if (children.Count > 0)
+            sb.AppendLine("  children: " + string.Join(", ", children.ToArray()));
         foreach (Component c in go.GetComponents(typeof(Component)))
         {
             sb.AppendLine("  " + c.GetType().Name);
