@@ -7,7 +7,7 @@ using UnityEngine;
 
 public static class Screens
 {
-    public const string Names = "combat city";
+    public const string Names = "combat city crosswar";
 
     public static GameServer server;
 
@@ -33,6 +33,9 @@ public static class Screens
                 break;
             case "city":
                 City();
+                break;
+            case "crosswar":
+                CrossWar();
                 break;
         }
         Host.RunFrame();
@@ -78,5 +81,116 @@ public static class Screens
         effects.SetActive(false);
         effects.AddComponent<MapEffectEditor>().effects = new string[] { "EffectPrefabs/ep_map_fire|1.5&0&-2|0&90&0|2&2&2" };
         effects.SetActive(true);
+    }
+
+    // 跨服战: 三个菜单与其面板, 观战面板, 总决赛对阵图, 时间栏; 先设好客户端进场时设的静态 (是否在战队)
+    private static void CrossWar()
+    {
+        global::CrossWar.inTeam = CrossWarM.dbase.Query<int>("in_team") != 0;
+        global::CrossWar.isFighting = false;
+        global::CrossWar.selectIndex = 0;
+        GameObject root = Child(null, "CrossWar");
+        root.SetActive(false);
+        global::CrossWar cw = root.AddComponent<global::CrossWar>();
+        cw.returnTex = CwTex("return");
+        cw.chatTex = CwTex("chat");
+        cw.menuBtns = new System.Collections.Generic.List<GameObject>();
+        cw.panels = new System.Collections.Generic.List<GameObject>();
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject btn = Child(root, "Menu" + i);
+            btn.AddComponent<CButton>();
+            CwLabel(btn, "Label");
+            CwMark(btn, "Selected");
+            cw.menuBtns.Add(btn);
+            cw.panels.Add(Child(root, "Panel" + i));
+            cw.panels[i].SetActive(false);
+        }
+        cw.timeLabel = CwLabel(root, "Time");
+
+        // 总决赛对阵图
+        CrossWarFinalMatch fm = cw.panels[1].AddComponent<CrossWarFinalMatch>();
+        fm.title = CwLabel(cw.panels[1], "Title");
+        fm.round = CwLabel(cw.panels[1], "Round");
+        fm.pageLabel = CwLabel(cw.panels[1], "Page");
+        fm.viewTex = CwTex("view");
+        fm.gameTex = CwTex("game");
+        fm.gemTex = CwTex("gem");
+        fm.win1 = Child(cw.panels[1], "Win1");
+        fm.win2 = Child(cw.panels[1], "Win2");
+        CwLabel(fm.win1, "Label");
+        CwLabel(fm.win2, "Label");
+        fm.serverParent = Child(cw.panels[1], "Servers");
+        for (int i = 0; i < 8; i++)
+        {
+            GameObject server = Child(fm.serverParent, "Server" + i);
+            CwLabel(server, "Name");
+            foreach (string mark in new string[] { "Selected", "LookOn", "Gameble", "Lose" })
+                CwMark(server, mark);
+        }
+        fm.linesParent = Child(cw.panels[1], "Lines");
+        for (int i = 0; i < 7; i++)
+        {
+            GameObject line = Child(fm.linesParent, "Line" + i);
+            CwMark(line, "Up");
+            CwMark(line, "Down");
+        }
+        fm.pageUp = Child(cw.panels[1], "PageUp");
+        fm.pageUp.AddComponent<CButton>();
+        fm.pageDown = Child(cw.panels[1], "PageDown");
+        fm.pageDown.AddComponent<CButton>();
+
+        // 观战面板: 两队, 各有出战者与五名队员
+        cw.crossFightingPanel = Child(root, "Fighting");
+        cw.crossFightingPanel.SetActive(false);
+        CrossWarFight fight = cw.crossFightingPanel.AddComponent<CrossWarFight>();
+        fight.title = CwLabel(cw.crossFightingPanel, "Title");
+        fight.time = CwLabel(cw.crossFightingPanel, "Time");
+        fight.round = CwLabel(cw.crossFightingPanel, "Round");
+        for (int t = 1; t <= 2; t++)
+        {
+            CrossWarFightTeam team = Child(cw.crossFightingPanel, "Team" + t).AddComponent<CrossWarFightTeam>();
+            team.serverLabel = CwLabel(team.gameObject, "Server");
+            team.fighter = Child(team.gameObject, "Fighter");
+            foreach (string name in new string[] { "Name", "Level", "Win" })
+                CwLabel(team.fighter, name);
+            NGUITools.AddChild<UITexture>(team.fighter).name = "Icon";
+            team.players = new System.Collections.Generic.List<GameObject>();
+            for (int i = 0; i < 5; i++)
+            {
+                GameObject p = Child(team.gameObject, "Player" + i);
+                NGUITools.AddChild<UITexture>(p).name = "Icon";
+                CwMark(p, "Dead");
+                team.players.Add(p);
+            }
+            if (t == 1)
+                fight.team1 = team;
+            else
+                fight.team2 = team;
+        }
+        root.SetActive(true);
+    }
+
+    private static UILabel CwLabel(GameObject parent, string name)
+    {
+        UILabel label = NGUITools.AddChild<UILabel>(parent);
+        label.name = name;
+        return label;
+    }
+
+    private static Texture CwTex(string name)
+    {
+        Texture tex = new Texture();
+        tex.name = name;
+        return tex;
+    }
+
+    // 标记: 一张空白贴图, 先不显示
+    private static void CwMark(GameObject parent, string name)
+    {
+        UITexture mark = NGUITools.AddChild<UITexture>(parent);
+        mark.name = name;
+        mark.mainTexture = CwTex(name);
+        mark.gameObject.SetActive(false);
     }
 }

@@ -80,6 +80,7 @@ public static class L
     public static string CrossWarFinalMatch_7 = "{0}/{1}";
     public static string CrossWarFinalMatch_12 = "冠军";
     public static string CrossWarFinalMatch_13 = "晋级";
+    public static string ChatUIM_1 = "你已被禁言，暂时不能发言";
     public static string NewBie_1 = "新手长剑";
     public static string NewBie_2 = "新手法杖";
     public static string NewBie_3 = "新手弓";

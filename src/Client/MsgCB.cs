@@ -19,6 +19,18 @@ namespace Client
                 case "MSG_TASK_UPDATED":
                     TaskM.SetTaskInfo(para.AsMapping["id"].AsString, para);
                     break;
+                case "MSG_CROSS_FIGHTING_DETAIL":
+                    CrossWarM.dbase.Set("fighting", para);
+                    break;
+                case "msg_cross_bet_on":
+                    CrossWarM.dbase.Set("final/bet", para);
+                    break;
+                case "msg_cross_final_result":
+                    CrossWarM.dbase.Set("final/result", para);
+                    break;
+                case "MSG_CHAT":
+                    ChatRoomM.NewChat(para);
+                    break;
             }
         }
 
@@ -28,6 +40,7 @@ namespace Client
             if (data["tasks"] != null)
                 foreach (object id in data["tasks"].AsMapping.Keys)
                     TaskM.SetTaskInfo((string)id, data["tasks"].AsMapping[(string)id]);
+            CrossWarM.dbase = new Dbase(data["cross_war"] == null ? new LPCMapping() : data["cross_war"].AsMapping);
             ME.Login(data);
         }
 

@@ -56,3 +56,14 @@ public static class NGUITools
         return go.AddComponent<T>();
     }
 }
+
+public class UIInput : UIWidget
+{
+    public string text = string.Empty;
+
+    // UICamera 送来键入的字
+    public void OnInput(string input)
+    {
+        text += input;
+    }
+}
