@@ -25,6 +25,18 @@ namespace Client
                 case "MSG_DISAPPEAR":
                     AroundM.Disappear(para.AsMapping["rid"].AsString);
                     break;
+                case "MSG_CROSS_FIGHTING_DETAIL":
+                    CrossWarM.dbase.Set("fighting", para);
+                    break;
+                case "msg_cross_bet_on":
+                    CrossWarM.dbase.Set("final/bet", para);
+                    break;
+                case "msg_cross_final_result":
+                    CrossWarM.dbase.Set("final/result", para);
+                    break;
+                case "MSG_CHAT":
+                    ChatRoomM.NewChat(para);
+                    break;
             }
         }
 
@@ -35,6 +47,7 @@ namespace Client
                 foreach (object id in data["tasks"].AsMapping.Keys)
                     TaskM.SetTaskInfo((string)id, data["tasks"].AsMapping[(string)id]);
             AroundM.dbase.Set("current_room", data["room"]);
+            CrossWarM.dbase = new Dbase(data["cross_war"] == null ? new LPCMapping() : data["cross_war"].AsMapping);
             ME.Login(data);
         }
 
