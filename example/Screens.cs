@@ -62,6 +62,27 @@ public static class Screens
         cam.AddComponent<Camera>().orthographicSize = 3.75f;
         cam.AddComponent<MotionBlur>();
         cam.AddComponent<CombatCameraSizeCtr>();
+        GameObject ui = Child(null, "Model");
+        foreach (string name in new string[] { "BackButton", "Menu", "SkillUI", "Shortcut", "Cursor" })
+        {
+            GameObject part = Child(ui, name);
+            part.AddComponent<UILabel>().text = name;
+            part.SetActive(false);
+        }
+        Child(null, "scenario");
+        GameObject center = Child(null, "center");
+        Child(center, "attacker");
+        Child(center, "defenser");
+        Child(center, "battlefield");
+        Child(null, "CloseUpCamera").AddComponent<Camera>().enabled = false;
+        GameObject bg = Child(null, "background");
+        bg.transform.localScale = new Vector3(10.24f, 7.68f, 1f);
+        bg.AddComponent<MeshRenderer>();
+        bg.AddComponent<CombatBackground>();
+        Child(null, "Giveup").AddComponent<CombatGiveup>();
+        GameObject loader = Child(null, "CombatLoader");
+        loader.AddComponent<ModelPreLoader>();
+        loader.AddComponent<CombatLoader>();
     }
 
     private static void City()

@@ -97,6 +97,9 @@ public static class Shell
                 sb.AppendLine("    localPosition = " + t.localPosition + ", localEulerAngles = " + t.localEulerAngles + ", localScale = " + t.localScale);
                 continue;
             }
+            if (c is Renderer)
+                foreach (Material m in ((Renderer)c).materials)
+                    sb.AppendLine("    material " + m.name + " = " + Text(m.mainTexture));
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
                 sb.AppendLine("    " + f.Name + " = " + Text(f.GetValue(c)));
         }
@@ -195,6 +198,8 @@ public static class Shell
             return Find(s).GetComponent(type);
         if (type.IsEnum)
             return Enum.Parse(type, s);
+        if (type == typeof(object) && IsNumber(s))
+            return int.Parse(s, CultureInfo.InvariantCulture);
         return s;
     }
 }

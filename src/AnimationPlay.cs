@@ -5,7 +5,6 @@ using UnityEngine;
 public class AnimationPlay : MonoBehaviour
 {
     public List<string> names = new List<string>();
-    private Dictionary<string, List<AnimationNodeInfo>> infos = new Dictionary<string, List<AnimationNodeInfo>>();
     private float speed = 1f;
 
     void Awake()
@@ -66,9 +65,21 @@ public class AnimationPlay : MonoBehaviour
         this.speed = speed;
     }
 
+    // 片段的事件节点 (GameConfig_animation_node 中此片段的行)
     public List<AnimationNodeInfo> GetAnimationInfo(string name)
     {
-        List<AnimationNodeInfo> list;
-        return infos.TryGetValue(name, out list) ? list : new List<AnimationNodeInfo>();
+        List<AnimationNodeInfo> list = new List<AnimationNodeInfo>();
+        foreach (IRow row in GameConfig_animation_node.instance.Values)
+        {
+            if (row.Query<string>("clip") != name || !Exist(name))
+                continue;
+            AnimationNodeInfo info = new AnimationNodeInfo();
+            info.startFunc = row.Query<string>("start_func");
+            info.startPara = row.Query<string>("start_para");
+            info.endFunc = row.Query<string>("end_func");
+            info.endPara = row.Query<string>("end_para");
+            list.Add(info);
+        }
+        return list;
     }
 }

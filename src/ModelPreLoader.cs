@@ -213,6 +213,9 @@ public class ModelPreLoader : MonoBehaviour
     
     private static void TryPreDownloadMusicFile(string file)
     {
+        if (sounds.ContainsKey(Path.GetFileName(file))) return;
+        sounds[Path.GetFileName(file)] = null;
+        ResourceCtr.DownLoad(file, delegate (UnityEngine.Object ob) { sounds[Path.GetFileName(file)] = ob as AudioClip; });
     }
 }
 

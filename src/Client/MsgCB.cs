@@ -29,6 +29,15 @@ namespace Client
                 foreach (object id in data["tasks"].AsMapping.Keys)
                     TaskM.SetTaskInfo((string)id, data["tasks"].AsMapping[(string)id]);
             ME.Login(data);
+            CombatM.dbase = new Dbase(data["combat"] == null ? new LPCMapping() : data["combat"].AsMapping);
+            if (data["combat"] != null)
+                BattleField.Init();
+        }
+
+        // 回到房间: 离开战斗, 载入城里的场景
+        public static void DoEnterRoom()
+        {
+            UnityEngine.Application.LoadLevel("city");
         }
 
         // 对象的数据有变: ([ "rid" : rid, "dbase" : ([ 路径 : 值 ]) ])

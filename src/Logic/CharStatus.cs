@@ -16,5 +16,15 @@ namespace Logic
         {
             return owner.dbase.Query<int>("status/" + status) != 0;
         }
+
+        public bool CheckCombatStatus(int statusId)
+        {
+            return owner.dbase.Query<int>("combat_status/" + statusId) != 0;
+        }
+
+        public void ClearCombatStatus(int statusId)
+        {
+            owner.dbase.Delete("combat_status/" + statusId);
+        }
     }
 }

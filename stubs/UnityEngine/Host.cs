@@ -113,6 +113,14 @@ namespace UnityEngine
     public static class Application
     {
         public static RuntimePlatform platform = RuntimePlatform.WindowsPlayer;
+
+        // 载入场景: 现有的物体在帧末销毁, 新场景的物体由宿主摆放
+        public static void LoadLevel(string name)
+        {
+            Debug.Log("load level: " + name);
+            foreach (GameObject root in Host.roots)
+                Object.Destroy(root);
+        }
     }
 
     public enum Space
