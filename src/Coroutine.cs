@@ -15,6 +15,7 @@ public static class Coroutine
         public bool bound;
         public OnEnd onEnd;
         public float wakeTime;
+        public string name;
     }
 
     private static List<Service> services = new List<Service>();
@@ -33,8 +34,15 @@ public static class Coroutine
         s.owner = owner;
         s.bound = owner != null;
         s.onEnd = onEnd;
+        s.name = name;
         services.Add(s);
         Step(s);
+    }
+
+    // 停掉按名字派发的协程
+    public static void StopService(string name)
+    {
+        services.RemoveAll(delegate(Service s) { return s.name == name; });
     }
 
     // 每帧由 CoroutineRunner 调用

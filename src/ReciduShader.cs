@@ -8,10 +8,17 @@ public class ReciduShader : MonoBehaviour
     //---------------------------------------------------------------------------
     public static void SetEnable(string rid, bool enable, float stopTime)
     {
+        GameObject model = CharModel.FindModel(rid);
+        if (model == null) return;
+        ReciduShader rs = model.GetComponent<ReciduShader>() ?? model.AddComponent<ReciduShader>();
+        Coroutine.StopService(rs.coroutineName);
+        rs.stopTime = stopTime;
+        if (enable) rs.StartPlay();
     }
 
     public static void SetEnable(string rid, bool enable)
     {
+        SetEnable(rid, enable, 0.05f);
     }
     
     //---------------------------------------------------------------------------

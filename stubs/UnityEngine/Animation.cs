@@ -1,4 +1,4 @@
-// Unity 引擎的替身 (stand-in for UnityEngine.Animation): 按名字的动画片段, 播放一个片段的时长。
+// Unity 引擎的替身 (stand-in for UnityEngine.Animation, AnimationClip, AnimationEvent): 按名字的动画片段, 播放一个片段的时长, 到时送出片段上的事件。
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -6,12 +6,22 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length = 1f;
+        public List<AnimationEvent> events = new List<AnimationEvent>();
+    }
+
+    public class AnimationEvent
+    {
+        public float time;
+        public string functionName;
+        public string stringParameter;
     }
 
     public class Animation : Behaviour
     {
         public List<AnimationClip> clips = new List<AnimationClip>();
         private float endTime = -1f;
+        private float startTime;
+        private float stepped;
         public string playing;
 
         public bool isPlaying
@@ -45,7 +55,21 @@ namespace UnityEngine
                 return false;
             playing = animation;
             endTime = Time.time + clip.length;
+            startTime = stepped = Time.time;
             return true;
+        }
+
+        // 每帧由 Host 调用: 把本帧经过的事件送给本物体 (SendMessage)
+        internal void Step()
+        {
+            AnimationClip clip = playing == null ? null : GetClip(playing);
+            if (clip == null || stepped - startTime > clip.length)
+                return;
+            float from = stepped - startTime, to = Time.time - startTime;
+            stepped = Time.time;
+            foreach (AnimationEvent e in clip.events)
+                if (e.time >= from && e.time < to)
+                    gameObject.SendMessage(e.functionName, e.stringParameter);
         }
 
         public void CrossFade(string animation)

@@ -31,6 +31,10 @@ namespace UnityEngine
                     mb.Tick();
             foreach (GameObject root in roots.ToArray())
                 foreach (GameObject go in root.Tree())
+                    if (go.activeInHierarchy && go.animation != null)
+                        go.animation.Step();
+            foreach (GameObject root in roots.ToArray())
+                foreach (GameObject go in root.Tree())
                     foreach (Component c in go.components.ToArray())
                         if (c is MonoBehaviour && !c.destroyed)
                             ((MonoBehaviour)c).StepRoutines();

@@ -1,5 +1,6 @@
 // Unity 引擎的替身 (stand-in for UnityEngine.Resources): 读输出目录中的 Resources 副本。
-// .prefab 文本: 每行一个物体, "子路径: 组件 组件", 无冒号的行是根物体的组件; Animation(片段,片段) 带动画片段。
+// .prefab 文本: 每行一个物体, "子路径: 组件 组件", 无冒号的行是根物体的组件; Animation(片段,片段) 带动画片段;
+// "[子路径:] @片段 秒 函数 [参数]" 是该物体动画片段上的事件。
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -78,6 +79,16 @@ namespace UnityEngine
                         go = child.gameObject;
                     }
                     line = line.Substring(colon + 1);
+                }
+                if (line.Trim().StartsWith("@"))
+                {
+                    string[] w = line.Trim().Substring(1).Split(new char[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries);
+                    AnimationEvent e = new AnimationEvent();
+                    e.time = float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture);
+                    e.functionName = w[2];
+                    e.stringParameter = w.Length > 3 ? w[3] : string.Empty;
+                    go.animation.GetClip(w[0]).events.Add(e);
+                    continue;
                 }
                 foreach (string token in line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries))
                 {
