@@ -86,6 +86,11 @@ public static class Shell
     {
         StringBuilder sb = new StringBuilder();
         sb.AppendLine(PathOf(go.transform) + (go.activeInHierarchy ? "" : " (inactive)") + " layer " + go.layer);
+        List<string> children = new List<string>();
+        foreach (Transform child in go.transform)
+            children.Add(child.name);
+        if (children.Count > 0)
+            sb.AppendLine("  children: " + string.Join(", ", children.ToArray()));
         foreach (Component c in go.GetComponents(typeof(Component)))
         {
             sb.AppendLine("  " + c.GetType().Name);
@@ -97,6 +102,9 @@ public static class Shell
                 sb.AppendLine("    localPosition = " + t.localPosition + ", localEulerAngles = " + t.localEulerAngles + ", localScale = " + t.localScale);
                 continue;
             }
+            if (c is Renderer)
+                foreach (Material m in ((Renderer)c).materials)
+                    sb.AppendLine("    material " + m.name + " = " + Text(m.mainTexture));
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
                 sb.AppendLine("    " + f.Name + " = " + Text(f.GetValue(c)));
         }
@@ -195,6 +203,8 @@ public static class Shell
             return Find(s).GetComponent(type);
         if (type.IsEnum)
             return Enum.Parse(type, s);
+        if (type == typeof(object) && IsNumber(s))
+            return int.Parse(s, CultureInfo.InvariantCulture);
         return s;
     }
 }

@@ -19,6 +19,24 @@ namespace Client
                 case "MSG_TASK_UPDATED":
                     TaskM.SetTaskInfo(para.AsMapping["id"].AsString, para);
                     break;
+                case "MSG_APPEAR":
+                    AroundM.Appear(para.AsMapping);
+                    break;
+                case "MSG_DISAPPEAR":
+                    AroundM.Disappear(para.AsMapping["rid"].AsString);
+                    break;
+                case "MSG_CROSS_FIGHTING_DETAIL":
+                    CrossWarM.dbase.Set("fighting", para);
+                    break;
+                case "msg_cross_bet_on":
+                    CrossWarM.dbase.Set("final/bet", para);
+                    break;
+                case "msg_cross_final_result":
+                    CrossWarM.dbase.Set("final/result", para);
+                    break;
+                case "MSG_CHAT":
+                    ChatRoomM.NewChat(para);
+                    break;
             }
         }
 
@@ -28,7 +46,18 @@ namespace Client
             if (data["tasks"] != null)
                 foreach (object id in data["tasks"].AsMapping.Keys)
                     TaskM.SetTaskInfo((string)id, data["tasks"].AsMapping[(string)id]);
+            AroundM.dbase.Set("current_room", data["room"]);
+            CrossWarM.dbase = new Dbase(data["cross_war"] == null ? new LPCMapping() : data["cross_war"].AsMapping);
             ME.Login(data);
+            CombatM.dbase = new Dbase(data["combat"] == null ? new LPCMapping() : data["combat"].AsMapping);
+            if (data["combat"] != null)
+                BattleField.Init();
+        }
+
+        // 回到房间: 离开战斗, 载入城里的场景
+        public static void DoEnterRoom()
+        {
+            UnityEngine.Application.LoadLevel("city");
         }
 
         // 对象的数据有变: ([ "rid" : rid, "dbase" : ([ 路径 : 值 ]) ])
