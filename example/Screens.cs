@@ -66,6 +66,7 @@ public static class Screens
         cam.AddComponent<Camera>().orthographicSize = 3.75f;
         cam.AddComponent<MotionBlur>();
         cam.AddComponent<CombatCameraSizeCtr>();
+        cam.AddComponent<ShakeCtr>();
         GameObject ui = Child(null, "Model");
         foreach (string name in new string[] { "BackButton", "Menu", "SkillUI", "Shortcut", "Cursor" })
         {
@@ -78,7 +79,9 @@ public static class Screens
         Child(center, "attacker");
         Child(center, "defenser");
         Child(center, "battlefield");
-        Child(null, "CloseUpCamera").AddComponent<Camera>().enabled = false;
+        GameObject closeUp = Child(null, "CloseUpCamera");
+        closeUp.AddComponent<Camera>().enabled = false;
+        closeUp.AddComponent<ShakeCtr>();
         GameObject bg = Child(null, "background");
         bg.transform.localScale = new Vector3(10.24f, 7.68f, 1f);
         bg.AddComponent<MeshRenderer>();
@@ -86,6 +89,7 @@ public static class Screens
         Child(null, "Giveup").AddComponent<CombatGiveup>();
         GameObject loader = Child(null, "CombatLoader");
         loader.AddComponent<ModelPreLoader>();
+        loader.AddComponent<EffectPreLoader>();
         loader.AddComponent<CombatLoader>();
     }
 

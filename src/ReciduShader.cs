@@ -9,7 +9,6 @@ public class ReciduShader : MonoBehaviour
     public static void SetEnable(string rid, bool enable, float stopTime)
     {
         GameObject model = CharModel.FindModel(rid);
-        if (model == null) return;
         ReciduShader rs = model.GetComponent<ReciduShader>() ?? model.AddComponent<ReciduShader>();
         Coroutine.StopService(rs.coroutineName);
         rs.stopTime = stopTime;

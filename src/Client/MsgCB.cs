@@ -37,6 +37,9 @@ namespace Client
                 case "MSG_CHAT":
                     ChatRoomM.NewChat(para);
                     break;
+                case "MSG_COMBAT_ROUND":
+                    ActionFactory.AddRound(para.AsMapping);
+                    break;
             }
         }
 

@@ -67,6 +67,7 @@ namespace Logic
             if (FighterController.currState != 2)
                 return;
             FighterController.currState = 3;
+            EffectPreLoader.Clear();
             CombatUI.DrawByState(3);
         }
     }
