@@ -1,13 +1,14 @@
 // 宿主的场景: 各场景在 Unity 里摆好的物体。
 using System;
 using System.IO;
+using System.Reflection;
 using Logic;
 using Logic.LPC;
 using UnityEngine;
 
 public static class Screens
 {
-    public const string Names = "combat city";
+    public const string Names = "combat city bag";
 
     public static GameServer server;
 
@@ -20,6 +21,7 @@ public static class Screens
     public static void Open(string screen, string save)
     {
         Host.Reset();
+        ME.isInGame = false;
         if (save == null)
             save = Path.Combine(AppContext.BaseDirectory, File.Exists(Path.Combine(AppContext.BaseDirectory, screen + ".lpc")) ? screen + ".lpc" : "save.lpc");
         server = GameServer.Connect(File.ReadAllText(save));
@@ -33,6 +35,9 @@ public static class Screens
                 break;
             case "city":
                 City();
+                break;
+            case "bag":
+                Bag();
                 break;
         }
         Host.RunFrame();
@@ -78,5 +83,53 @@ public static class Screens
         effects.SetActive(false);
         effects.AddComponent<MapEffectEditor>().effects = new string[] { "EffectPrefabs/ep_map_fire|1.5&0&-2|0&90&0|2&2&2" };
         effects.SetActive(true);
+    }
+
+    // 背包: BaggageUI 与 BaggageContainerUI 在 Bag 上; 道具格在 Bag/Items 下, 翻页 Bag/Page, 角色 Bag/Players
+    private static void Bag()
+    {
+        Child(Child(null, "新界面"), "全屏界面挂载点");
+        GameObject bag = new GameObject("Bag");
+        BaggageUI ui = bag.AddComponent<BaggageUI>();
+        foreach (FieldInfo f in typeof(BaggageUI).GetFields())
+        {
+            if (f.FieldType != typeof(Texture))
+                continue;
+            Texture t = new Texture();
+            t.name = f.Name;
+            f.SetValue(ui, t);
+        }
+        ui.info = GameObjectLoader.InstantiateLayer((GameObject)Resources.Load("prefabs/InfoPanel"), bag.transform).GetComponent<ScrollInfoPanel>();
+        ui.info.name = "Info";
+        ui.wealth = Child(bag, "Wealth").AddComponent<UILabel>();
+        ui.wealth.gameObject.AddComponent<UITexture>();
+        ui.btc = Child(bag, "Totem").AddComponent<BaggageTotemContainer>();
+        ui.bec = Child(bag, "Equip").AddComponent<BaggageEquipContainer>();
+        Child(bag, "Players").AddComponent<PlayerSelector>();
+        GameObject grid = Child(bag, "Items");
+        GameObject item = Child(grid, "Item");
+        BaggageItem bi = item.AddComponent<BaggageItem>();
+        item.AddComponent<CButton>();
+        item.AddComponent<BoxCollider>();
+        Child(item, "Name").AddComponent<UILabel>();
+        bi.colorOb = Child(item, "Color").AddComponent<UISprite>();
+        bi.selectOb = Child(item, "Select");
+        bi.selectOb.AddComponent<UITexture>().mainTexture = new Texture();
+        bi.selectOb.GetComponent<UITexture>().mainTexture.name = "选中";
+        bi.selectOb.SetActive(false);
+        GameObject page = Child(bag, "Page");
+        foreach (string arrow in new string[] { "Left", "Right" })
+        {
+            GameObject a = Child(page, arrow);
+            a.AddComponent<UILabel>().text = arrow == "Left" ? "<" : ">";
+            a.AddComponent<CButton>();
+        }
+        BaggageContainerUI c = bag.AddComponent<BaggageContainerUI>();
+        c.grid = grid.AddComponent<UIGrid>();
+        c.pageSwitch = page.AddComponent<BaggagePageSwitch>();
+        c.pageSwitch.container = c;
+        c.items.Add(bi);
+        for (int i = 1; i < 12; i++)
+            c.items.Add(null);
     }
 }

@@ -30,6 +30,7 @@ public class App : MonoBehaviour
 
     void Start()
     {
+        NewBie.Init();
         Communicate.Login(account);
     }
 }

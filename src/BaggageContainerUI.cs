@@ -1247,6 +1247,7 @@ public class BaggageContainerUI : MonoBehaviour
 					Operation.CmdComposeSoulStone.Go(strSelRID);
 				});
 			}
+			return;
 		}
 
 		Logic.Operation.CmdApply.Go(itemOb.Query<string>("rid"), ob.Query<string>("domain_address"));

@@ -292,6 +292,9 @@ public static class L
     public static string StoneDialog_6 = "合成{0}";
     public static string StoneDialog_7 = "已拥有{0}，仍要合成吗？";
     public static string StoneDialog_8 = "宠物栏已满";
+    public static string SkillM_1 = "初级,中级,高级";
+    public static string MonsterStyle_1 = "火";
+    public static string MonsterStyle_2 = "水";
 
     public static string MenuFactory_OK = "确定";
     public static string MenuFactory_Cancel = "取消";

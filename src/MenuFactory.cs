@@ -8,7 +8,7 @@ public static class MenuFactory
 
     public static GameObject dialog;
 
-    private static GameObject Open(string name, string title, string text)
+    internal static GameObject Open(string name, string title, string text)
     {
         if (dialog != null)
             Object.DestroyImmediate(dialog);
@@ -18,7 +18,7 @@ public static class MenuFactory
         return dialog;
     }
 
-    private static UILabel Label(GameObject parent, string name, string text)
+    internal static UILabel Label(GameObject parent, string name, string text)
     {
         UILabel label = NGUITools.AddChild<UILabel>(parent);
         label.name = name;
@@ -27,7 +27,7 @@ public static class MenuFactory
     }
 
     // 按钮: 点击先关闭对话框, 再回调
-    private static void Button(GameObject parent, string name, string text, DialogCallback callback)
+    internal static void Button(GameObject parent, string name, string text, DialogCallback callback)
     {
         GameObject btn = Label(parent, name, text).gameObject;
         btn.AddComponent<CButton>().ClickHandler += delegate(GameObject sender)

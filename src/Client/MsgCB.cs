@@ -38,8 +38,12 @@ namespace Client
             if (ob == null || para["dbase"] == null)
                 return;
             LPCMapping changes = para["dbase"].AsMapping;
+            string pos = ob.Query<string>("pos");
             foreach (object key in changes.Keys)
                 ob.Set(key.ToString(), changes[key.ToString()]);
+            // 位置变了: 携带有变
+            if (changes["pos"] != null)
+                ME.user.baggage.CarryChanged(new string[] { pos, ob.Query<string>("pos") });
         }
     }
 }

@@ -7,5 +7,10 @@ namespace Logic
         public Item(LPCMapping data) : base(data)
         {
         }
+
+        public bool IsEquipment()
+        {
+            return PropertyM.IsEquipment(this);
+        }
     }
 }

@@ -68,6 +68,18 @@ namespace Logic
             return dbase.Query<T>(path);
         }
 
+        // 第二个参数为 false: 只查对象自己的数据 (首版只这样用)
+        public T Query<T>(string path, bool basic)
+        {
+            return dbase.Query<T>(path);
+        }
+
+        // 神器的 id (不是神器为 0)
+        public int GetGodEquipId()
+        {
+            return dbase.Query<int>("god_equip");
+        }
+
         public void Set(string path, LPCValue value)
         {
             dbase.Set(path, value);
