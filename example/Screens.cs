@@ -1,13 +1,14 @@
 // 宿主的场景: 各场景在 Unity 里摆好的物体。
 using System;
 using System.IO;
+using System.Reflection;
 using Logic;
 using Logic.LPC;
 using UnityEngine;
 
 public static class Screens
 {
-    public const string Names = "combat city crosswar";
+    public const string Names = "combat city crosswar bag";
 
     public static GameServer server;
 
@@ -38,6 +39,9 @@ public static class Screens
             case "crosswar":
                 CrossWar();
                 break;
+            case "bag":
+                Bag();
+                break;
         }
         Host.RunFrame();
     }
@@ -66,6 +70,7 @@ public static class Screens
         cam.AddComponent<Camera>().orthographicSize = 3.75f;
         cam.AddComponent<MotionBlur>();
         cam.AddComponent<CombatCameraSizeCtr>();
+        cam.AddComponent<ShakeCtr>();
         GameObject ui = Child(null, "Model");
         foreach (string name in new string[] { "BackButton", "Menu", "SkillUI", "Shortcut", "Cursor" })
         {
@@ -78,7 +83,9 @@ public static class Screens
         Child(center, "attacker");
         Child(center, "defenser");
         Child(center, "battlefield");
-        Child(null, "CloseUpCamera").AddComponent<Camera>().enabled = false;
+        GameObject closeUp = Child(null, "CloseUpCamera");
+        closeUp.AddComponent<Camera>().enabled = false;
+        closeUp.AddComponent<ShakeCtr>();
         GameObject bg = Child(null, "background");
         bg.transform.localScale = new Vector3(10.24f, 7.68f, 1f);
         bg.AddComponent<MeshRenderer>();
@@ -86,6 +93,7 @@ public static class Screens
         Child(null, "Giveup").AddComponent<CombatGiveup>();
         GameObject loader = Child(null, "CombatLoader");
         loader.AddComponent<ModelPreLoader>();
+        loader.AddComponent<EffectPreLoader>();
         loader.AddComponent<CombatLoader>();
     }
 
@@ -232,5 +240,53 @@ public static class Screens
         mark.name = name;
         mark.mainTexture = CwTex(name);
         mark.gameObject.SetActive(false);
+    }
+
+    // 背包: BaggageUI 与 BaggageContainerUI 在 Bag 上; 道具格在 Bag/Items 下, 翻页 Bag/Page, 角色 Bag/Players
+    private static void Bag()
+    {
+        Child(Child(null, "新界面"), "全屏界面挂载点");
+        GameObject bag = new GameObject("Bag");
+        BaggageUI ui = bag.AddComponent<BaggageUI>();
+        foreach (FieldInfo f in typeof(BaggageUI).GetFields())
+        {
+            if (f.FieldType != typeof(Texture))
+                continue;
+            Texture t = new Texture();
+            t.name = f.Name;
+            f.SetValue(ui, t);
+        }
+        ui.info = GameObjectLoader.InstantiateLayer((GameObject)Resources.Load("prefabs/InfoPanel"), bag.transform).GetComponent<ScrollInfoPanel>();
+        ui.info.name = "Info";
+        ui.wealth = Child(bag, "Wealth").AddComponent<UILabel>();
+        ui.wealth.gameObject.AddComponent<UITexture>();
+        ui.btc = Child(bag, "Totem").AddComponent<BaggageTotemContainer>();
+        ui.bec = Child(bag, "Equip").AddComponent<BaggageEquipContainer>();
+        Child(bag, "Players").AddComponent<PlayerSelector>();
+        GameObject grid = Child(bag, "Items");
+        GameObject item = Child(grid, "Item");
+        BaggageItem bi = item.AddComponent<BaggageItem>();
+        item.AddComponent<CButton>();
+        item.AddComponent<BoxCollider>();
+        Child(item, "Name").AddComponent<UILabel>();
+        bi.colorOb = Child(item, "Color").AddComponent<UISprite>();
+        bi.selectOb = Child(item, "Select");
+        bi.selectOb.AddComponent<UITexture>().mainTexture = new Texture();
+        bi.selectOb.GetComponent<UITexture>().mainTexture.name = "选中";
+        bi.selectOb.SetActive(false);
+        GameObject page = Child(bag, "Page");
+        foreach (string arrow in new string[] { "Left", "Right" })
+        {
+            GameObject a = Child(page, arrow);
+            a.AddComponent<UILabel>().text = arrow == "Left" ? "<" : ">";
+            a.AddComponent<CButton>();
+        }
+        BaggageContainerUI c = bag.AddComponent<BaggageContainerUI>();
+        c.grid = grid.AddComponent<UIGrid>();
+        c.pageSwitch = page.AddComponent<BaggagePageSwitch>();
+        c.pageSwitch.container = c;
+        c.items.Add(bi);
+        for (int i = 1; i < 12; i++)
+            c.items.Add(null);
     }
 }
