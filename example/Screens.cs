@@ -8,7 +8,7 @@ using UnityEngine;
 
 public static class Screens
 {
-    public const string Names = "combat city crosswar bag";
+    public const string Names = "combat city crosswar bag newbie";
 
     public static GameServer server;
 
@@ -41,6 +41,9 @@ public static class Screens
                 break;
             case "bag":
                 Bag();
+                break;
+            case "newbie":
+                Newbie();
                 break;
         }
         Host.RunFrame();
@@ -288,5 +291,97 @@ public static class Screens
         c.items.Add(bi);
         for (int i = 1; i < 12; i++)
             c.items.Add(null);
+    }
+
+    // 新手剧情: 界面 (主界面、RightMenu、顶部菜单、聊天栏), 两段序幕, 副本地图与房间, 玩家与黑市的人, 演出与第 21 步
+    private static void Newbie()
+    {
+        Application.loadedLevelName = "Pathing";
+        GameObject ui = Child(null, "新界面");
+        GameObject main = Child(ui, "主界面");
+        Child(main, "Label").AddComponent<UILabel>().text = "主界面";
+        GameObject chat = Child(Child(Child(Child(main, "Panel"), "ChatUI"), "Panel"), "聊天栏");
+        Child(chat, "Label").AddComponent<UILabel>().text = "聊天栏";
+        chat.SetActive(false);
+        Child(Child(ui, "RightMenu"), "Label").AddComponent<UILabel>().text = "RightMenu";
+        GameObject top = Child(ui, "TopMenu");
+        Child(top, "Label").AddComponent<UILabel>().text = "TopMenu";
+        top.AddComponent<NewbieTopMenu>();
+
+        GameObject map = Child(null, "副本地图");
+        Child(map, "格子");
+        Child(map, "格子遮罩(整体)");
+        Child(map, "地图相机").AddComponent<Camera>().orthographicSize = 3f;
+        Room(map, 720001, new Vector3(0f, 0f, 0f), false);
+        Room(map, 720002, new Vector3(3f, 0f, 0f), false);
+        Room(map, 710006, new Vector3(2f, 1f, 0f), true);
+        map.AddComponent<TaskInstanceMap>();
+
+        GameObject player = Child(null, "玩家");
+        player.transform.position = new Vector3(1f, 1f, 0f);
+        UserGO me = GameObjectLoader.Instantiate(Resources.Load("Models/newbie_user") as GameObject, player.transform).AddComponent<UserGO>();
+        me.transform.localEulerAngles = new Vector3(0f, 180f, 0f);
+        me.rid = ME.GetRid();
+        me.modelID = ModelM.GetModelID(me.rid);
+        GameObject npcs = Child(null, "NPC");
+        NpcGO.Create("n1", npcs.transform, Resources.Load("Models/newbie_soldier") as GameObject).transform.parent.position = new Vector3(0.8f, 1.2f, 0f);
+        NpcGO.Create("n2", npcs.transform, Resources.Load("Models/newbie_soldier") as GameObject).transform.parent.position = new Vector3(0.8f, 0.8f, 0f);
+        GameObject show = Child(null, "演出");
+        show.AddComponent<NewbieStart_LookAround>();
+        show.AddComponent<NewbieStart_MoveSolider>();
+        Child(null, "新手21").AddComponent<NewbieStep21>();
+
+        MoveLine up, down;
+        NGUI_Fade mask;
+        NewbieStart2 s2 = Prologue(ui, "新手2", 1, out up, out down, out mask).AddComponent<NewbieStart2>();
+        s2.up = up;
+        s2.down = down;
+        s2.mask = mask;
+        s2.appearEffect = Resources.Load("EffectPrefabs/ep_appear") as GameObject;
+        NewbieStart3 s3 = Prologue(ui, "新手3", 5, out up, out down, out mask).AddComponent<NewbieStart3>();
+        s3.up = up;
+        s3.down = down;
+        s3.mask = mask;
+    }
+
+    // 房间 rno 与其驻点 1
+    private static void Room(GameObject map, int rno, Vector3 pos, bool shown)
+    {
+        GameObject room = Child(map, rno.ToString());
+        Child(Child(room, "驻点"), "1").transform.localPosition = new Vector3(0.07f, 0.12f, 0f);
+        room.transform.localPosition = pos;
+        room.SetActive(shown);
+    }
+
+    // 一段序幕的物体: 上下幕线, 遮罩, 四行字 (L 的 NewbieStart_Label_<first>..), 第一段带背景
+    private static GameObject Prologue(GameObject ui, string name, int first, out MoveLine up, out MoveLine down, out NGUI_Fade mask)
+    {
+        GameObject go = Child(ui, name);
+        go.SetActive(false);
+        up = Child(go, "上幕").AddComponent<MoveLine>();
+        up.transform.localPosition = up.startPos = new Vector3(0f, 500f, 0f);
+        up.endPos = up.stopPos = new Vector3(0f, 300f, 0f);
+        down = Child(go, "下幕").AddComponent<MoveLine>();
+        down.transform.localPosition = down.startPos = new Vector3(0f, -500f, 0f);
+        down.endPos = down.stopPos = new Vector3(0f, -300f, 0f);
+        mask = Child(go, "遮罩").AddComponent<NGUI_Fade>();
+        mask.gameObject.AddComponent<UITexture>().mainTexture = Resources.Load("Textures/newbie/mask") as Texture;
+        NewbieStart_Label label = go.AddComponent<NewbieStart_Label>();
+        label.label1 = Child(go, "Label1").AddComponent<UILabel>();
+        label.label2 = Child(go, "Label2").AddComponent<UILabel>();
+        label.label3 = Child(go, "Label3").AddComponent<UILabel>();
+        label.label4 = Child(go, "Label4").AddComponent<UILabel>();
+        label.str1 = "NewbieStart_Label_" + first;
+        label.str2 = "NewbieStart_Label_" + (first + 1);
+        label.str3 = "NewbieStart_Label_" + (first + 2);
+        label.str4 = "NewbieStart_Label_" + (first + 3);
+        if (first == 1)
+        {
+            label.startBg = Child(go, "背景");
+            label.startBg.AddComponent<UITexture>().mainTexture = Resources.Load("Textures/newbie/start_bg") as Texture;
+        }
+        go.AddComponent<NewbieStart_Scale>();
+        go.SetActive(true);
+        return go;
     }
 }

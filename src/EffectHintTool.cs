@@ -24,4 +24,11 @@ public class EffectHintTool : MonoBehaviour
                 effectOb.animation.Play();
         });
     }
+
+    public void DetachEffect()
+    {
+        if (effectOb != null)
+            Destroy(effectOb);
+        effectOb = null;
+    }
 }
