@@ -1,5 +1,4 @@
 // Unity 引擎的替身 (stand-in for UnityEngine.Component, Behaviour and the small built-in components).
-using System;
 
 namespace UnityEngine
 {
@@ -44,11 +43,6 @@ namespace UnityEngine
             return go.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return go.GetComponent(type);
-        }
-
         public T GetComponentInChildren<T>() where T : Component
         {
             return go.GetComponentInChildren<T>();
@@ -57,11 +51,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() where T : Component
         {
             return go.GetComponentsInChildren<T>();
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            go.SendMessage(methodName, value);
         }
     }
 

@@ -80,11 +80,6 @@ namespace UnityEngine
             System.Console.WriteLine("warning: " + message);
         }
 
-        public static void LogError(object message)
-        {
-            System.Console.WriteLine("error: " + message);
-        }
-
         public static void LogException(System.Exception exception)
         {
             System.Console.WriteLine("exception: " + exception.GetType().Name + ": " + exception.Message);

@@ -82,11 +82,6 @@ namespace UnityEngine
         {
             colors[propertyName] = color;
         }
-
-        public Color GetColor(string propertyName)
-        {
-            return colors[propertyName];
-        }
     }
 
     public class Shader : Object

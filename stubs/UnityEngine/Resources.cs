@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         private static Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
-        public static string root = Path.Combine(AppContext.BaseDirectory, "Resources");
+        private static string root = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         public static Object Load(string path)
         {
