@@ -23,7 +23,7 @@ public static class Screens
         Host.Reset();
         ME.isInGame = false;
         if (save == null)
-            save = Path.Combine(AppContext.BaseDirectory, File.Exists(Path.Combine(AppContext.BaseDirectory, screen + ".lpc")) ? screen + ".lpc" : "save.lpc");
+            save = Path.Combine(AppContext.BaseDirectory, screen + ".lpc");
         server = GameServer.Connect(File.ReadAllText(save));
         new GameObject("App").AddComponent<App>().account = "player";
         for (int i = 0; i < 10 && !ME.isInGame; i++)
@@ -134,10 +134,9 @@ public static class Screens
         Child(null, "NPC").AddComponent<NpcLoader>();
     }
 
-    // 跨服战: 三个菜单与其面板, 观战面板, 总决赛对阵图, 时间栏; 先设好客户端进场时设的静态 (是否在战队)
+    // 跨服战: 三个菜单与其面板, 观战面板, 总决赛对阵图, 时间栏
     private static void CrossWar()
     {
-        global::CrossWar.inTeam = CrossWarM.dbase.Query<int>("in_team") != 0;
         global::CrossWar.isFighting = false;
         global::CrossWar.selectIndex = 0;
         GameObject root = Child(null, "CrossWar");

@@ -14,7 +14,10 @@ public static class Shell
         switch (w[0])
         {
             case "click":
-                Find(w[1]).SendMessage("OnClick");
+                // 碰撞体关着的物体收不到点击, 如 NGUI
+                GameObject target = Find(w[1]);
+                if (target.GetComponent<Collider>() == null || target.GetComponent<Collider>().enabled)
+                    target.SendMessage("OnClick");
                 Wait(Host.frameStep);
                 break;
             case "wait":
@@ -195,7 +198,7 @@ public static class Shell
             return float.Parse(s, CultureInfo.InvariantCulture);
         if (type == typeof(bool))
             return bool.Parse(s);
-        if (type == typeof(GameObject))
+        if (type == typeof(GameObject) || type == typeof(UnityEngine.Object))
             return Find(s);
         if (type == typeof(Transform))
             return Find(s).transform;

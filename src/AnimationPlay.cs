@@ -5,7 +5,8 @@ using UnityEngine;
 public class AnimationPlay : MonoBehaviour
 {
     public List<string> names = new List<string>();
-    private float speed = 1f;
+    // 在放的片段
+    private string current;
 
     void Awake()
     {
@@ -34,9 +35,12 @@ public class AnimationPlay : MonoBehaviour
 
     public void Play(string name, float fadeLength, float speed = 1f)
     {
-        this.speed = speed;
-        if (GetComponent<Animation>() != null)
-            GetComponent<Animation>().CrossFade(name);
+        Animation ani = GetComponent<Animation>();
+        if (ani == null || ani[name] == null)
+            return;
+        current = name;
+        ani[name].speed = speed;
+        ani.CrossFade(name);
     }
 
     // 停在片段的最后一帧
@@ -44,6 +48,7 @@ public class AnimationPlay : MonoBehaviour
     {
         Play(name, 0f);
         Pause();
+        GetComponent<Animation>()[name].time = GetComponent<Animation>().GetClip(name).length;
     }
 
     public void Stop()
@@ -52,17 +57,21 @@ public class AnimationPlay : MonoBehaviour
             GetComponent<Animation>().Stop();
     }
 
-    // 暂停, 返回原来的速度
+    // 暂停 (停住在放的片段), 返回原来的速度
     public float Pause()
     {
-        float old = speed;
-        speed = 0f;
+        if (current == null || GetComponent<Animation>() == null)
+            return 1f;
+        float old = GetComponent<Animation>()[current].speed;
+        GetComponent<Animation>()[current].speed = 0f;
         return old;
     }
 
+    // 以 speed 接着放
     public void Resume(float speed)
     {
-        this.speed = speed;
+        if (current != null && GetComponent<Animation>() != null)
+            GetComponent<Animation>()[current].speed = speed;
     }
 
     // 片段的事件节点 (GameConfig_animation_node 中此片段的行)

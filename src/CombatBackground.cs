@@ -27,7 +27,7 @@ public class CombatBackground:MonoBehaviour
             Vector3 scale = Vector3.one * ratio;
             scale.z /= ratio;
 
-            transform.localScale = new Vector3(scale.x * transform.localScale.x, scale.y * transform.localScale.y, scale.z * transform.localScale.z);
+            transform.localScale = new Vector3(scale.x * transform.localScale.x, transform.localScale.y, scale.z * transform.localScale.z);
         });
 	}
 

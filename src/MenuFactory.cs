@@ -79,19 +79,31 @@ public static class MenuFactory
     }
 
     // 菜单对话: ME.dbase 的 current_menu; 说话者的名字、头像 (icon 或 target_address)、正文,
-    // 正文中每个 <ITEM type="...">文字</ITEM> 成为按钮 Item<i>; 有 sound 时播放配音
+    // 正文中每个 <ITEM type="...">文字</ITEM> 成为按钮 Item<i>; 有 sound 时播放配音, 有 speed 时正文每 speed 毫秒打出一个字
     public static void ShowMenu()
     {
         Logic.LPC.LPCMapping menu = Logic.ME.dbase.Query("current_menu").AsMapping;
         Logic.LPC.LPCMapping data = menu["data"].AsMapping;
         string content = menu["content"].AsString;
         int at = content.IndexOf("<ITEM");
-        GameObject go = Open("Menu", data["name"].AsString, (at < 0 ? content : content.Substring(0, at)).TrimEnd('\n'));
+        string text = (at < 0 ? content : content.Substring(0, at)).TrimEnd('\n');
+        GameObject go = Open("Menu", data["name"].AsString, menu["speed"] == null ? text : string.Empty);
+        if (menu["speed"] != null)
+            Coroutine.DispatchService(Type(go.transform.Find("Text").GetComponent<UILabel>(), text, menu["speed"].AsFloat), go);
         Label(go, "Icon", data["icon"] != null ? data["icon"].ToString() : data["target_address"].AsString);
         int i = 0;
         foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(content, "<ITEM[^>]*>(.*?)</ITEM>"))
             Button(go, "Item" + i++, m.Groups[1].Value, null);
         if (menu["sound"] != null)
             SoundPlay.Play(menu["sound"].AsString, false, false);
+    }
+
+    private static System.Collections.IEnumerator Type(UILabel label, string text, float speed)
+    {
+        foreach (char c in text)
+        {
+            label.text += c;
+            yield return new WaitForMSeconds(speed);
+        }
     }
 }

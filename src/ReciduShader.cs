@@ -9,7 +9,11 @@ public class ReciduShader : MonoBehaviour
     public static void SetEnable(string rid, bool enable, float stopTime)
     {
         GameObject model = CharModel.FindModel(rid);
-        ReciduShader rs = model.GetComponent<ReciduShader>() ?? model.AddComponent<ReciduShader>();
+        ReciduShader rs = model.GetComponent<ReciduShader>();
+        if (rs == null)
+        {
+            rs = model.AddComponent<ReciduShader>();
+        }
         Coroutine.StopService(rs.coroutineName);
         rs.stopTime = stopTime;
         if (enable) rs.StartPlay();

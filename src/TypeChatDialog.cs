@@ -8,26 +8,18 @@ public static class TypeChatDialog
     public static void ShowChatDialog(string title, SendCallback onSend)
     {
         GameObject go = new GameObject("ChatDialog");
-        Label(go, "Title", title);
+        MenuFactory.Label(go, "Title", title);
         UIInput input = NGUITools.AddChild<UIInput>(go);
         input.name = "Input";
-        Label(go, "Send", L.MenuFactory_OK).gameObject.AddComponent<CButton>().ClickHandler += delegate(GameObject sender)
+        MenuFactory.Label(go, "Send", L.MenuFactory_OK).gameObject.AddComponent<CButton>().ClickHandler += delegate(GameObject sender)
         {
             Object.Destroy(go);
             // 普通发言
             onSend(input.text, 0);
         };
-        Label(go, "Cancel", L.MenuFactory_Cancel).gameObject.AddComponent<CButton>().ClickHandler += delegate(GameObject sender)
+        MenuFactory.Label(go, "Cancel", L.MenuFactory_Cancel).gameObject.AddComponent<CButton>().ClickHandler += delegate(GameObject sender)
         {
             Object.Destroy(go);
         };
-    }
-
-    private static UILabel Label(GameObject parent, string name, string text)
-    {
-        UILabel label = NGUITools.AddChild<UILabel>(parent);
-        label.name = name;
-        label.text = text;
-        return label;
     }
 }

@@ -100,6 +100,10 @@ public class BagTests
         Assert.True(bag.items[7].GetComponent<BoxCollider>().enabled);
         Assert.False(bag.items[8].GetComponent<BoxCollider>().enabled);
         Assert.Equal("方形锁80", bag.items[11].colorOb.spriteName);
+        Shell.Run("click Bag/Items/1");
+        string shown = Shell.Show();
+        Shell.Run("click Bag/Items/9");
+        Assert.Equal(shown, Shell.Show());
         Shell.Run("click Bag/Page/Right");
         Shell.Run("click Bag/Page/Left");
         Sent("CmdMarkViewed(({ \"i2\" }))");

@@ -10,17 +10,15 @@ public class CityTests
     }
 
     [Fact]
-    public void CameraFollowsThePlayerOnceThereIsAMapAndTakesTheOtherCamerasAlong()
+    public void CameraFollowsThePlayerInTheRoomsMapAndTakesTheOtherCamerasAlong()
     {
-        Terrain.mapId = -1;
         Screens.Open("city", null);
-        Assert.Equal("(0, 0, 0)", Pos("相机"));
-        Terrain.mapId = 1;
-        Terrain.width = 100;
-        Terrain.height = 60;
-        Shell.Run("call 玩家 ModelMoveCtr.MoveTo 1000 450");
+        Shell.Wait(1f);
+        Assert.Equal("(768, 416, 0)", Pos("相机"));
+        Terrain.mapId = -1;
+        Shell.Run("call 玩家 ModelMoveCtr.MoveTo 600 450");
         Shell.Wait(0.5f);
-        Assert.Equal(Pos("玩家"), Pos("相机"));
+        Assert.Equal("(768, 416, 0)", Pos("相机"));
         Assert.Equal(3, Shell.Find("相机").GetComponent<FollowControllerInCity>().otherCameras.Length);
         Assert.Equal(Pos("相机"), Pos("背景相机"));
         Assert.Equal(Pos("相机"), Pos("模型/模态相机"));
@@ -48,11 +46,8 @@ public class CityTests
     public void NpcsOfTheRoomLoadOnceTheMapIsInitialisedWithModelAndDirection()
     {
         Screens.Open("city", null);
-        Shell.Wait(0.5f);
-        Assert.NotNull(Shell.Find("新界面/ui_PhoneNpcButton(Clone)"));
-        Assert.Null(CharModel.FindModel("n1"));
-        Map.Init();
         Shell.Wait(1f);
+        Assert.NotNull(Shell.Find("新界面/ui_PhoneNpcButton(Clone)"));
         Assert.Equal("(0, 45, 0)", CharModel.FindModel("n1").transform.localEulerAngles.ToString());
         GameObject guard = CharModel.FindModel("n2");
         Assert.Equal("npc_guard(Clone)", guard.name);
@@ -65,7 +60,6 @@ public class CityTests
     public void AppearingNpcIsQueuedTillThePlayerStopsAndOneThatLeavesIsQueuedOut()
     {
         Screens.Open("city", null);
-        Map.Init();
         Shell.Wait(3f);
         Shell.Run("call 玩家 ModelMoveCtr.MoveTo 1300 500");
         Shell.Run("msg MSG_APPEAR ([ \"rid\" : \"n4\", \"type\" : \"npc\", \"class_id\" : 30002, \"rno\" : 70011, \"direction\" : 1 ])");
@@ -84,14 +78,12 @@ public class CityTests
     {
         PhoneCache.memSize = 512;
         Screens.Open("city", null);
-        Map.Init();
         Shell.Wait(1f);
         PhoneCache.memSize = 2048;
         Assert.Equal("temp_model(Clone)", CharModel.FindModel("n1").name);
         Assert.False(CharModel.FindModel("n1").activeInHierarchy);
         OptionM.gappMode = true;
         Screens.Open("city", null);
-        Map.Init();
         Shell.Wait(1f);
         OptionM.gappMode = false;
         Assert.Equal("npc_statue(Clone)", CharModel.FindModel("n1").name);
@@ -102,7 +94,6 @@ public class CityTests
     public void RankStatueShowsTheGodStyleHalfIconAtTheRowOffsets()
     {
         Screens.Open("city", null);
-        Map.Init();
         Shell.Wait(1f);
         GameObject statue = CharModel.FindModel("n1");
         BoxCollider box = statue.GetComponent<BoxCollider>();

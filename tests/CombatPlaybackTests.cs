@@ -45,6 +45,7 @@ public class CombatPlaybackTests
         Assert.True(Scene.IsScenePlaying());
         Assert.Equal(90f, GameObject.Find("fighter_u1/ef_aura(Clone)").transform.eulerAngles.y);
         Assert.NotNull(GameObject.Find("fighter_m1/ef_slash(Clone)").GetComponent<EffectAniEvent>().hitAction);
+        Assert.Equal(0.09f, GameObject.Find("fighter_m1/ef_slash(Clone)").animation["hit"].time, 3);
         Until(delegate() { return Model("m1").transform.localPosition != Vector3.zero; });
         Assert.NotNull(GameObject.Find("fighter_m1/ef_slash(Clone)"));
         Assert.False(Scene.IsScenePlaying());
@@ -91,7 +92,7 @@ public class CombatPlaybackTests
     // 特效的等待: 载入失败无可等, 命中即止, 否则等特效放完, 源不存在则等满 20 秒
     [Theory]
     [InlineData("u1", "1003", 0, 3)]
-    [InlineData("u1", "1001", 8, 12)]
+    [InlineData("u1", "1001", 6, 10)]
     [InlineData("u1", "1002", 14, 18)]
     [InlineData("nobody", "1002", 220, 225)]
     public void TheEffectWaitEndsOnHitWhenTheEffectsAreGoneOrAfterTwentySeconds(string source, string effects, int min, int max)
@@ -129,9 +130,12 @@ public class CombatPlaybackTests
     {
         Open();
         DodgeCtr dodge = GameObject.Find("fighter_m1").GetComponent<DodgeCtr>();
+        Model("m1").GetComponent<AnimationPlay>().Play("bandit_stand", 0f);
+        AnimationState stand = Model("m1").animation["bandit_stand"];
         dodge.StartPlay();
         Shell.Wait(0.2f);
         Assert.True(Model("m1").transform.localPosition.z < -0.3f);
+        Assert.Equal(0f, stand.time);
         GameObject image = GameObject.Find("bandit(Clone)(Clone)");
         Assert.NotNull(image.GetComponent<ReciduShaderFadeout>());
         Assert.Null(image.GetComponent<CharModel>());
@@ -143,6 +147,7 @@ public class CombatPlaybackTests
         Assert.Equal(Vector3.zero, Model("m1").transform.localPosition);
         Shell.Wait(0.4f);
         Assert.Null(GameObject.Find("bandit(Clone)(Clone)"));
+        Assert.Equal(0.45f, stand.time, 3);
     }
 
     [Theory]

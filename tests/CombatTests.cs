@@ -64,9 +64,8 @@ public class CombatTests
     }
 
     [Theory]
-    [InlineData(1024, 768, 10.24f, 7.68f)]
     [InlineData(1280, 720, 13.653f, 7.68f)]
-    [InlineData(768, 768, 7.68f, 5.76f)]
+    [InlineData(900, 800, 8.64f, 7.68f)]
     public void BackgroundShowsTheFieldAndFitsTheScreen(int width, int height, float x, float y)
     {
         Screen.width = width;

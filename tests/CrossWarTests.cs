@@ -105,7 +105,7 @@ public class CrossWarTests
         Assert.Equal("[46bfb8]朱雀战队", Text("CrossWar/Fighting/Team1/Server"));
         Assert.Equal("赤焰", Text("CrossWar/Fighting/Team1/Fighter/Name"));
         // 头像: 风格的大小图, 或数字与文字的头像号
-        Assert.Equal("big_2 portrait_101 portrait_102 small_2", Tex("Team1/Fighter") + " " + Tex("Team2/Fighter") + " " + Tex("Team1/Player0") + " " + Tex("Team2/Player1"));
+        Assert.Equal("big_5 portrait_101 portrait_102 small_5 small_4", Tex("Team1/Fighter") + " " + Tex("Team2/Fighter") + " " + Tex("Team1/Player0") + " " + Tex("Team1/Player2") + " " + Tex("Team2/Player4"));
         Assert.True(Shown("CrossWar/Fighting/Team1/Player1/Dead") && Shown("CrossWar/Fighting/Team2/Player0/Dead"));
 
         Shell.Run("click CrossWar/Fighting/Team2/Player2");
@@ -187,6 +187,14 @@ public class CrossWarTests
         Shell.Run("click BoolDialog/OK");
         Assert.True(Shown("RechargeDialog"));
         Assert.Empty(sent);
+    }
+
+    [Fact]
+    public void FinalGamingShowsTheRoundInPlay()
+    {
+        Open("final_gaming");
+        Shell.Run("click CrossWar/Menu1");
+        Assert.Equal("[b6ff83]半决赛", Text("CrossWar/Panel1/Round"));
     }
 
     // 决赛打完: 七条线都有结果, 冠军外都落败, 不能再猜

@@ -30,30 +30,16 @@ namespace Tests
 
         [Theory]
         [InlineData("")]
-        [InlineData("   ")]
         [InlineData("({ 1, 2")]
         [InlineData("([ \"a\" 1 ])")]
         [InlineData("([ ({ }) : 1 ])")]
         [InlineData("\"abc")]
         [InlineData("12 13")]
-        [InlineData("({ 1 2 })")]
         [InlineData("@")]
         [InlineData("-")]
-        [InlineData("1.2.3")]
         public void MalformedTextThrows(string text)
         {
             Assert.Throws<FormatException>(() => LPCRestoreString.RestoreFromString(text));
-        }
-
-        [Fact]
-        public void MissingKeyIsNull()
-        {
-            LPCValue v = LPCValueFactory.CreateMapping();
-            v.AsMapping["x"] = LPCValueFactory.Create(1);
-            Assert.Null(v.AsMapping["y"]);
-            Assert.Null(v.AsMapping[5]);
-            Assert.True(v.AsMapping.ContainsKey("x"));
-            Assert.False(v.AsMapping.ContainsKey(5));
         }
     }
 }

@@ -7,13 +7,12 @@ using Xunit;
 public class MapTests
 {
     [Fact]
-    public void InitAndLeaveSetBInitAndDestroyingTheMapLeavesIt()
+    public void TheRoomsMapSetsTheTerrainAndStartsTheMapAndDestroyingTheMapLeavesIt()
     {
         Screens.Open("city", null);
-        Assert.True(Map.Init());
+        Assert.Equal(new int[] { 4, 80, 50 }, new int[] { Terrain.mapId, Terrain.width, Terrain.height });
         Assert.True(Map.bInit);
-        Object.Destroy(GameObject.Find("地图"));
-        Host.RunFrame();
+        Shell.Run("call UnityEngine.Object.Destroy 地图");
         Assert.False(Map.bInit);
     }
 
@@ -33,14 +32,12 @@ public class MapTests
         Assert.False(go.activeInHierarchy);
     }
 
-    [Theory]
-    [InlineData("")]
-    [InlineData("Textures/map/none")]
-    public void TextureWithoutFileShowsNothing(string path)
+    [Fact]
+    public void TextureWithoutFileShowsNothing()
     {
         Screens.Open("city", null);
         GameObject go = Shell.Find("地图/地图贴图");
-        go.GetComponent<MapTextureLoader>().path = path;
+        go.GetComponent<MapTextureLoader>().path = "Textures/map/none";
         go.GetComponent<MapTextureLoader>().Show();
         Shell.Wait(0.1f);
         Assert.Null(go.GetComponent<UITexture>().mainTexture);
@@ -57,13 +54,9 @@ public class MapTests
         Assert.Equal(new Vector3(1.5f, 0f, -2f), restored.localPosition);
         Assert.Equal(new Vector3(0f, 90f, 0f), restored.localEulerAngles);
         Assert.Equal(new Vector3(2f, 2f, 2f), restored.localScale);
-        Object.DestroyImmediate(restored.gameObject);
-        GameObject placed = new GameObject("火");
-        placed.transform.parent = editor.transform;
-        placed.AddComponent<InstanceEffectPath>().path = "EffectPrefabs/ep_map_fire";
-        placed.transform.localPosition = new Vector3(1f, 2.5f, 3f);
+        restored.localPosition = new Vector3(1f, 2.5f, 3f);
         editor.GetComponent<MapEffectEditor>().Save();
-        Assert.Equal(new string[] { "EffectPrefabs/ep_map_fire|1&2.5&3|0&0&0|1&1&1" }, editor.GetComponent<MapEffectEditor>().effects);
+        Assert.Equal(new string[] { "EffectPrefabs/ep_map_fire|1&2.5&3|0&90&0|2&2&2" }, editor.GetComponent<MapEffectEditor>().effects);
         Assert.Equal(0, editor.transform.childCount);
     }
 

@@ -60,6 +60,7 @@ public class NewBieTests
         Assert.Equal(string.Format(L.NewBie_4, "[8e8e8e]"), NewBie.SoliderTalk1(out sound));
         Assert.Equal(9, sound);
         ME.user.Set("style", LPCValueFactory.Create(3));
+        Assert.Equal("新手法杖", NewBie.EquipName());
         Assert.Equal(L.NewBie_170, NewBie.RefitTalk());
         Assert.Equal(L.NewBie_35.Replace("{0}", "[8e8e8e]"), NewBie.SkillTalk());
     }

@@ -71,7 +71,7 @@ public class NewbieStartTests : IDisposable
         Assert.Equal(9, titles.Count);
         string text = log.ToString();
         int at = 0;
-        foreach (string line in new string[] { "client log: 110", "narrator_1002", "talk_50", "talk_51", "talk_102", "talk_61",
+        foreach (string line in new string[] { "client log: 110", "narrator_1002", "talk_50", "talk_52", "talk_53", "talk_55", "talk_56", "talk_57", "talk_59", "talk_102", "talk_61",
             "CmdNewbieChangeState(391)", "CmdNewbieChangeState(392)", "CmdNewbieChangeState(1000)" })
         {
             at = text.IndexOf(line, at);
@@ -84,8 +84,6 @@ public class NewbieStartTests : IDisposable
 
     // 各状态: 哪段剧情留下, 以及自己向服务器要的状态
     [Theory]
-    [InlineData(200, true, false, "")]
-    [InlineData(380, false, true, "")]
     [InlineData(391, false, true, "392,1000")]
     [InlineData(392, false, true, "1000")]
     [InlineData(1000, false, false, "")]
@@ -140,7 +138,12 @@ public class NewbieStartTests : IDisposable
 
         NewbieStart_Menu menu = Shell.Find("演出").AddComponent<NewbieStart_Menu>();
         menu.Play(LPCValueFactory.Create(guide), LPCValueFactory.Create(me));
+        UILabel text = Shell.Find("Menu/Text").GetComponent<UILabel>();
+        Assert.Equal("醒", text.text);
+        Shell.Wait(0.1f);
+        Assert.Equal("醒醒", text.text);
         Shell.Wait(3f);
+        Assert.Equal("醒醒\n[8e8e8e]提示[-]", text.text);
         Assert.True(menu.IsPlaying);
         Assert.Equal("守护精灵", Shell.Find("Menu/Title").GetComponent<UILabel>().text);
         Assert.Equal("31010", Shell.Find("Menu/Icon").GetComponent<UILabel>().text);

@@ -50,7 +50,14 @@ namespace Client
                 foreach (object id in data["tasks"].AsMapping.Keys)
                     TaskM.SetTaskInfo((string)id, data["tasks"].AsMapping[(string)id]);
             AroundM.dbase.Set("current_room", data["room"]);
+            // 进入房间: 房间的地图设好地形, 有地图则地图开始
+            Terrain.mapId = AroundM.dbase.Query("current_room/map_id", -1);
+            Terrain.width = AroundM.dbase.Query("current_room/width", 0);
+            Terrain.height = AroundM.dbase.Query("current_room/height", 0);
+            if (Terrain.mapId != -1)
+                Map.Init();
             CrossWarM.dbase = new Dbase(data["cross_war"] == null ? new LPCMapping() : data["cross_war"].AsMapping);
+            CrossWar.inTeam = CrossWarM.dbase.Query<int>("in_team") != 0;
             ME.Login(data);
             CombatM.dbase = new Dbase(data["combat"] == null ? new LPCMapping() : data["combat"].AsMapping);
             if (data["combat"] != null)

@@ -1,4 +1,4 @@
-// Unity 引擎的替身 (stand-in for UnityEngine.Animation, AnimationClip, AnimationEvent): 按名字的动画片段, 播放一个片段的时长, 到时送出片段上的事件。
+// Unity 引擎的替身 (stand-in for UnityEngine.Animation, AnimationClip, AnimationEvent, AnimationState): 按名字的动画片段, 按片段的速度播放其时长, 到时送出片段上的事件。
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -16,17 +16,36 @@ namespace UnityEngine
         public string stringParameter;
     }
 
+    // 片段的播放状态: 速度 (0 即停住) 与已播的时间
+    public class AnimationState
+    {
+        public float speed = 1f;
+        public float time;
+    }
+
     public class Animation : Behaviour
     {
         public List<AnimationClip> clips = new List<AnimationClip>();
-        private float endTime = -1f;
-        private float startTime;
+        [System.NonSerialized]
+        private Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         private float stepped;
         public string playing;
 
+        public AnimationState this[string name]
+        {
+            get
+            {
+                if (GetClip(name) == null)
+                    return null;
+                if (!states.ContainsKey(name))
+                    states[name] = new AnimationState();
+                return states[name];
+            }
+        }
+
         public bool isPlaying
         {
-            get { return playing != null && Time.time < endTime; }
+            get { return playing != null && this[playing].time < GetClip(playing).length; }
         }
 
         public void AddClip(AnimationClip clip, string newName)
@@ -50,25 +69,26 @@ namespace UnityEngine
 
         public bool Play(string animation)
         {
-            AnimationClip clip = GetClip(animation);
-            if (clip == null)
+            if (GetClip(animation) == null)
                 return false;
             playing = animation;
-            endTime = Time.time + clip.length;
-            startTime = stepped = Time.time;
+            this[animation].time = 0f;
+            stepped = Time.time;
             return true;
         }
 
-        // 每帧由 Host 调用: 把本帧经过的事件送给本物体 (SendMessage)
+        // 每帧由 Host 调用: 片段按其速度走过本帧, 把走过的事件送给本物体 (SendMessage)
         internal void Step()
         {
             AnimationClip clip = playing == null ? null : GetClip(playing);
-            if (clip == null || stepped - startTime > clip.length)
+            if (clip == null || this[playing].time > clip.length)
                 return;
-            float from = stepped - startTime, to = Time.time - startTime;
+            AnimationState state = this[playing];
+            float from = state.time;
+            state.time += (Time.time - stepped) * state.speed;
             stepped = Time.time;
             foreach (AnimationEvent e in clip.events)
-                if (e.time >= from && e.time < to)
+                if (e.time >= from && e.time < state.time)
                     gameObject.SendMessage(e.functionName, e.stringParameter);
         }
 

@@ -12,10 +12,6 @@ namespace UnityEngine
         internal bool live;
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, true)
         {
         }

@@ -42,11 +42,6 @@ namespace UnityEngine
             return !(x == y);
         }
 
-        public static implicit operator bool(Object o)
-        {
-            return !IsNull(o);
-        }
-
         public override string ToString()
         {
             return name + " (" + GetType().Name + ")";
@@ -75,7 +70,7 @@ namespace UnityEngine
             DestroyImmediate(obj);
         }
 
-        // 复制一个物体及其子物体与组件; 指向原物体内部的字段改指克隆体内部
+        // 复制一个物体及其子物体与组件 (不复制 NonSerialized 的字段); 指向原物体内部的字段改指克隆体内部
         public static Object Instantiate(Object original)
         {
             if (original is Component)
@@ -137,7 +132,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     bool engine = t.Assembly == typeof(Object).Assembly;
-                    if (!f.IsPublic && !engine)
+                    if ((!f.IsPublic && !engine) || f.IsNotSerialized)
                         continue;
                     f.SetValue(dst, Remap(f.GetValue(src), map));
                 }

@@ -5,7 +5,6 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        public bool enabled = true;
         private Material[] shared = new Material[] { new Material(Shader.Find("Diffuse")) };
         private int owner;
 

@@ -1,5 +1,5 @@
 // Unity 引擎的替身 (stand-in for UnityEngine.Resources): 读输出目录中的 Resources 副本。
-// .prefab 文本: 每行一个物体, "子路径: 组件 组件", 无冒号的行是根物体的组件; Animation(片段,片段) 带动画片段;
+// .prefab 文本: 每行一个物体, "子路径: 组件 组件", 无冒号的行是根物体的组件; Animation(片段,片段) 带动画片段, 组件(字段=值) 设其公开的字符串字段;
 // "[子路径:] @片段 秒 函数 [参数]" 是该物体动画片段上的事件。
 using System;
 using System.Collections.Generic;
@@ -97,6 +97,11 @@ namespace UnityEngine
                     if (p >= 0 && c is Animation)
                         foreach (string clip in token.Substring(p + 1).TrimEnd(')').Split(','))
                             ((Animation)c).AddClip(new AnimationClip(), clip);
+                    else if (p >= 0)
+                    {
+                        string[] kv = token.Substring(p + 1).TrimEnd(')').Split('=');
+                        c.GetType().GetField(kv[0]).SetValue(c, kv[1]);
+                    }
                 }
             }
             return root;

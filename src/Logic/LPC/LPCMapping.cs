@@ -24,14 +24,7 @@ namespace Logic.LPC
             return values.ContainsKey(key);
         }
 
-        public bool ContainsKey(int key)
-        {
-            return values.ContainsKey(key);
-        }
-
         public ICollection<object> Keys { get { return keys.AsReadOnly(); } }
-
-        public int Count { get { return keys.Count; } }
 
         public void Remove(object key)
         {

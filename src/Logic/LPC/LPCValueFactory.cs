@@ -17,11 +17,6 @@ namespace Logic.LPC
             return new LPCValue(value);
         }
 
-        public static LPCValue Create(LPCArray value)
-        {
-            return new LPCValue(value);
-        }
-
         public static LPCValue Create(LPCMapping value)
         {
             return new LPCValue(value);
