@@ -16,7 +16,8 @@ public static class Shell
             case "click":
                 // 碰撞体关着的物体收不到点击, 如 NGUI
                 GameObject target = Find(w[1]);
-                if (target.GetComponent<Collider>() == null || target.GetComponent<Collider>().enabled)
+                Collider collider = target.GetComponent<Collider>();
+                if (collider == null || collider.enabled)
                     target.SendMessage("OnClick");
                 Wait(Host.frameStep);
                 break;

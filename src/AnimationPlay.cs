@@ -60,7 +60,7 @@ public class AnimationPlay : MonoBehaviour
     // 暂停 (停住在放的片段), 返回原来的速度
     public float Pause()
     {
-        if (current == null || GetComponent<Animation>() == null)
+        if (current == null)
             return 1f;
         float old = GetComponent<Animation>()[current].speed;
         GetComponent<Animation>()[current].speed = 0f;
@@ -70,7 +70,7 @@ public class AnimationPlay : MonoBehaviour
     // 以 speed 接着放
     public void Resume(float speed)
     {
-        if (current != null && GetComponent<Animation>() != null)
+        if (current != null)
             GetComponent<Animation>()[current].speed = speed;
     }
 
