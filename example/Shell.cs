@@ -11,6 +11,8 @@ public static class Shell
     public static void Run(string line)
     {
         string[] w = line.Trim().Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0)
+            return;
         switch (w[0])
         {
             case "click":
@@ -107,7 +109,7 @@ public static class Shell
                 continue;
             }
             if (c is Renderer)
-                foreach (Material m in ((Renderer)c).materials)
+                foreach (Material m in ((Renderer)c).sharedMaterials)
                     sb.AppendLine("    material " + m.name + " = " + Text(m.mainTexture));
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
                 sb.AppendLine("    " + f.Name + " = " + Text(f.GetValue(c)));
@@ -172,7 +174,7 @@ public static class Shell
         foreach (MethodInfo m in type.GetMethods(flags))
         {
             ParameterInfo[] ps = m.GetParameters();
-            if (m.Name != member || ps.Length < args.Length)
+            if (m.Name != member || ps.Length < args.Length || (ps.Length > args.Length && !ps[args.Length].IsOptional))
                 continue;
             object[] values = new object[ps.Length];
             for (int i = 0; i < ps.Length; i++)
@@ -207,8 +209,9 @@ public static class Shell
             return Find(s).GetComponent(type);
         if (type.IsEnum)
             return Enum.Parse(type, s);
+        int i;
         if (type == typeof(object) && IsNumber(s))
-            return int.Parse(s, CultureInfo.InvariantCulture);
+            return int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out i) ? (object)i : float.Parse(s, NumberStyles.Float, CultureInfo.InvariantCulture);
         return s;
     }
 }

@@ -40,7 +40,7 @@ public class AnimationPlay : MonoBehaviour
             return;
         current = name;
         ani[name].speed = speed;
-        ani.CrossFade(name);
+        ani.CrossFade(name, fadeLength);
     }
 
     // 停在片段的最后一帧

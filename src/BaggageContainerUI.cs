@@ -238,7 +238,7 @@ public class BaggageContainerUI : MonoBehaviour
 			InitItems();
 			ME.user.baggage.eventCarryChange += OnCarryChange;
 			MsgM.RegisterDoneHook( "MSG_OBJECT_UPDATED", "bc_ItemUpdate", OnItemUpdate );
-			MsgM.RegisterDoneHook("MSG_NOTIFY_COMPOSE_PET", "id", CostGemHint);
+			MsgM.RegisterDoneHook("MSG_NOTIFY_COMPOSE_PET", "cost_gem_hint", CostGemHint);
 			PlayerSelector.singleton.playerSelected += PlayerSelect;
 			if (selected == null && items[0].rid != string.Empty)
 			{
@@ -1569,6 +1569,7 @@ public class BaggageContainerUI : MonoBehaviour
 	{
 		if (_selected != null && _selected.rid != null)
 		{
+			string strSelRID = _selected.rid;
 			ResourceCtr.DownLoad("prefabs/DevilEquip/ui_DevilEquip", delegate(UnityEngine.Object prefab) {
 				GameObject root = GameObject.Find("/新界面/全屏界面挂载点");
 				if (root == null){
@@ -1576,7 +1577,7 @@ public class BaggageContainerUI : MonoBehaviour
 				}
 				
 				GameObject ui = GameObjectLoader.InstantiateLayer(prefab as GameObject, root.transform);
-				ui.GetComponent<DevilEquip>().SetDevilEquip(_selected.rid);
+				ui.GetComponent<DevilEquip>().SetDevilEquip(strSelRID);
 			});
 		}
 	}

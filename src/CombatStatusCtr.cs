@@ -173,12 +173,7 @@ public class CombatStatusCtr:MonoBehaviour
             string hungStyle = row.Query<string>("hung_style");
 
             GameObject hung = FindHung(fighter, hungPoint, hungStyle);
-            if (hung == null)
-            {
-                return ;
-            }
-
-            if( U3DUtil.FindChild( hung, status.ToString() ) != null )
+            if( hung != null && U3DUtil.FindChild( hung, status.ToString() ) != null )
             {
                 UnityEngine.Object.DestroyImmediate( U3DUtil.FindChild( hung, status.ToString() ) );
             }

@@ -51,7 +51,7 @@ public static class CombatUtil
         }
     }
 
-    // 去掉叠上的材质, 放回原贴图
+    // 去掉 (并销毁) 叠上的材质, 放回原贴图
     public static void ResetTexture(Char fighter)
     {
         foreach (Renderer r in Renderers(fighter))
@@ -60,7 +60,10 @@ public static class CombatUtil
             foreach (Material m in r.materials)
             {
                 if (m.name == "StatusTexture")
+                {
+                    Object.Destroy(m);
                     continue;
+                }
                 if (saved.ContainsKey(m))
                 {
                     m.mainTexture = saved[m];

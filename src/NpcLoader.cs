@@ -263,6 +263,7 @@ public class NpcLoader : MonoBehaviour
 			
 			ResourceCtr.DownLoad("Textures/monsterHalfIcon/monsterhalficon_" + statueName,delegate(UnityEngine.Object o)
 				{
+					if(statue == null) return;
 					statue.mainTexture = o as Texture;
 				
 					if(statue != null)

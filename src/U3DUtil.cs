@@ -34,10 +34,13 @@ public static class U3DUtil
         return Vector3.Distance(a, b) < 0.01f;
     }
 
-    // 动画放完 (或没有动画)
+    // 动画放完 (或没有动画); 给了片段名则看此片段自 startTime 起是否已放满 times 遍, 不管同物体上在放的别的片段
     public static bool IsAniEnd(GameObject ob, string aniName, float startTime, int times)
     {
         Animation ani = ob.GetComponentInChildren<Animation>();
-        return ani == null || !ani.isPlaying;
+        if (ani == null || aniName == null)
+            return ani == null || !ani.isPlaying;
+        AnimationClip clip = ani.GetClip(aniName);
+        return clip == null || Time.time - startTime >= clip.length * times;
     }
 }

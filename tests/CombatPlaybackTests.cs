@@ -170,6 +170,21 @@ public class CombatPlaybackTests
         Assert.Equal(die, Model("m1").GetComponent<FlyDamageCtr>() != null);
     }
 
+    // 问某片段是否放完: 自起放时放满遍数即完, 不管接着放的别的片段
+    [Fact]
+    public void ANamedClipEndsAfterItsLengthWhileAnotherPlays()
+    {
+        Open();
+        AnimationPlay ap = Model("m1").GetComponent<AnimationPlay>();
+        float now = Time.time;
+        ap.Play("bandit_attack", 0f);
+        Shell.Wait(0.5f);
+        ap.Play("bandit_stand", 0f);
+        Assert.False(U3DUtil.IsAniEnd(Model("m1"), "bandit_attack", now, 1));
+        Shell.Wait(0.6f);
+        Assert.True(U3DUtil.IsAniEnd(Model("m1"), "bandit_attack", now, 1));
+    }
+
     [Fact]
     public void ShakeMovesTheCloseUpOrCombatCameraAndSoundsPlayThroughTheMusicPool()
     {

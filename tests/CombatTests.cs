@@ -163,6 +163,12 @@ public class CombatTests
         Shell.Wait(0.1f);
         Assert.Equal(903, Model("m1").GetComponent<CharModel>().modelID);
         Assert.NotNull(GameObject.Find("center/attacker/103"));
+        // 羊没有 head 挂点: 清除照样放回贴图
+        Shell.Run("call fighter_m1 CombatStatusCtr.Apply 102");
+        Shell.Wait(0.1f);
+        Assert.Equal("stone", Body("m1")[0].mainTexture.name);
+        Shell.Run("call fighter_m1 CombatStatusCtr.Clear 102");
+        Assert.Null(Body("m1")[0].mainTexture);
         Shell.Run("call fighter_m1 CombatStatusCtr.Clear 103");
         Assert.Equal(902, Model("m1").GetComponent<CharModel>().modelID);
         StringWriter log = new StringWriter();

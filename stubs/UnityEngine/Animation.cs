@@ -92,7 +92,8 @@ namespace UnityEngine
                     gameObject.SendMessage(e.functionName, e.stringParameter);
         }
 
-        public void CrossFade(string animation)
+        // 不混合, fadeLength 只为与 Unity 同形
+        public void CrossFade(string animation, float fadeLength = 0.3f)
         {
             Play(animation);
         }

@@ -30,6 +30,12 @@ namespace UnityEngine
             }
         }
 
+        // 不复制, 如 Unity
+        public Material[] sharedMaterials
+        {
+            get { return shared; }
+        }
+
         public Material material
         {
             get { return materials[0]; }
