@@ -58,8 +58,7 @@ public static class Shell
         for (int i = 1; t != null && i < parts.Length; i++)
         {
             int index;
-            Transform next = int.TryParse(parts[i], out index) ? (index < t.childCount ? t.GetChild(index) : null) : t.Find(parts[i]);
-            t = next;
+            t = int.TryParse(parts[i], out index) ? (index < t.childCount ? t.GetChild(index) : null) : t.Find(parts[i]);
         }
         if (t == null)
             throw new ArgumentException("no object " + path);

@@ -108,8 +108,7 @@ namespace UnityEngine
         {
             if (value == activeSelf)
                 return;
-            bool was = activeInHierarchy;
-            if (!value && was)
+            if (!value && activeInHierarchy)
             {
                 foreach (GameObject go in Tree())
                     if (go.activeInHierarchy)
@@ -278,7 +277,7 @@ namespace UnityEngine
             if (destroyed)
                 return;
             if (activeInHierarchy)
-                SetActiveSilently();
+                SleepTree();
             foreach (GameObject go in Tree())
             {
                 foreach (Component c in go.components.ToArray())
@@ -296,7 +295,7 @@ namespace UnityEngine
                 Host.roots.Remove(this);
         }
 
-        private void SetActiveSilently()
+        private void SleepTree()
         {
             foreach (GameObject go in Tree())
                 if (go.activeInHierarchy)
