@@ -1,4 +1,4 @@
-// 品质颜色: 颜色值 (193 白 ~ 196 金) 的名字与 NGUI 颜色标记
+// 品质颜色: 颜色值 (193 白 ~ 197 橙) 的名字与 NGUI 颜色标记
 public static class ColorLPC
 {
     public static string GetColorString(int color)

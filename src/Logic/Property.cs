@@ -68,7 +68,7 @@ namespace Logic
             return dbase.Query<T>(path);
         }
 
-        // 第二个参数为 false: 只查对象自己的数据 (首版只这样用)
+        // 第二个参数为 false: 只查对象自己的数据 (调用处都传 false)
         public T Query<T>(string path, bool basic)
         {
             return dbase.Query<T>(path);
